@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members and adds nothing to MonoBehaviour.
+/// </summary>
+public class BelteLor_ReviveDlg : MonoBehaviour {
+}

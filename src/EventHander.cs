@@ -1,0 +1,4 @@
+/// <summary>
+/// Generic one-argument event callback.
+/// </summary>
+public delegate void EventHander<T>(T t);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Called each frame by its owner.
+/// </summary>
+public interface IUpdate
+{
+	void Update();
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Invoked with no arguments when loading finishes.
+/// </summary>
+public delegate void LoadingCb();

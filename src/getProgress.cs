@@ -1,0 +1,4 @@
+/// <summary>
+/// Returns the current progress as a float for polling.
+/// </summary>
+public delegate float getProgress();

@@ -76,7 +76,7 @@ public class BelteLor_NodePackdlg : UIDisplayBase {
 	}
 
 	PackItem GetRealPack(PackNode.Elem elel){
-		if( elel.type == PackNode.E_TYPE.Pack ){
+		if( elel.type == PackNode.Type.Normal ){
 			PackItem p = elel.node.parent.GetPackItem(elel.packId);
 			if( p == null){
 				Debugger.LogError("error !!! get pack fail ! index : " + elel.packId );

@@ -41,3 +41,33 @@ public class EventDictionary<ID> {
 		}
 	}
 }
+
+/// <summary>
+/// One action per id taking an argument; ExecuteAndRemove runs it once and drops it.
+/// </summary>
+public class EventDictionary<ID, T> {
+
+	private Dictionary<ID, System.Action<T>> mBuffer = new Dictionary<ID, System.Action<T>>();
+
+	private EventDictionary() {
+	}
+
+	public static EventDictionary<ID, T> Create() {
+		return new EventDictionary<ID, T>();
+	}
+
+	// A new action for the same id replaces the old one.
+	public void RegistEventSingle(ID id, System.Action<T> act) {
+		mBuffer[id] = act;
+	}
+
+	public void ExecuteAndRemove(ID id, T arg) {
+		System.Action<T> act;
+		if (mBuffer.TryGetValue(id, out act)) {
+			mBuffer.Remove(id);
+			if (act != null) {
+				act(arg);
+			}
+		}
+	}
+}

@@ -1,4 +1,3 @@
-using Utils;
 
 /// <summary>
 /// None is 0 for no font.

@@ -37,6 +37,8 @@ public class WorthInfo
 }
 public interface IPackItem
 {
+	int id { get; }
+	bool repeat { get; }
 	bool Visit(NSGiftSystem.IPackChacker checker);
 }
 /// <summary>

@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// One row of cfg_prop.
+/// </summary>
+[Serializable]
+public class PropInfo
+{
+    public int PropIndex;
+    public Prop.Type PropType;
+    public string PropIconName;
+    public string name;
+
+    /// <summary>
+    /// Columns: index, type, icon, name.
+    /// </summary>
+    public static PropInfo Parse(List<string> list)
+    {
+        PropInfo ret = new PropInfo();
+        ret.PropIndex = int.Parse(list[0]);
+        ret.PropType = (Prop.Type)Enum.Parse(typeof(Prop.Type), list[1]);
+        ret.PropIconName = list[2];
+        ret.name = list[3];
+        return ret;
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Full windows; each loads from the prefab "UI/<name>".
+/// </summary>
+public enum UIWindowId
+{
+    Home,
+    StoreWindow
+}

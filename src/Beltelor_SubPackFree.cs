@@ -80,6 +80,7 @@ public class Beltelor_SubPackFree : BelteLor_SubPack
             return;
         }
         itemArray = showItems;
+        mPack = mPackItem;
         for (int i = 0; i < items.Length; i++)
         {
             items[i].gameObject.SetActive(false);

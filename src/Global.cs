@@ -68,6 +68,8 @@ public class Global : MonoBehaviour
             m.Init();
         if (GetComponent<ExitGame>() == null)
             gameObject.AddComponent<ExitGame>();
+        // The share service the cloud config reply sets up (started before AvosCloud asks).
+        gameObject.AddComponent<ShareSDKGlobal>();
         // The cloud config (share settings, notices) is asked for at the start.
         mAvos = AvosCloud.Instance;
     }

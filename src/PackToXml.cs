@@ -81,7 +81,7 @@ public class PackToXml
     public static SecurityElement ToXml(Int_Int randomItem)
     {
         SecurityElement item = new SecurityElement(PackTags.RandomItem);
-        item.AddAttribute(PackTags.PackItemID, randomItem.i1.ToString());
+        item.AddAttribute(PackTags.RandomItemID, randomItem.i1.ToString());
         item.AddAttribute(PackTags.RandomItemRate, randomItem.i2.ToString());
         return item;
     }
@@ -91,7 +91,7 @@ public class PackToXml
         psacks.AddAttribute(PackTags.PackItemID, packCha.id.ToString());
         psacks.AddAttribute(PackTags.PackItemName, packCha.name);
         psacks.AddAttribute(PackTags.PackItemType, packCha.type.ToString());
-        psacks.AddAttribute(PackTags.PackItemRepeat, packCha.repeat.ToString());
+        psacks.AddAttribute(PackTags.PackItemRepeat, packCha.repeat ? "1" : "0");
         // With no price, both price attributes are written as empty strings rather than left out,
         // so every pack element has the same attribute set.
         if (packCha.price == null)
@@ -105,10 +105,9 @@ public class PackToXml
             psacks.AddAttribute(PackTags.PackItemPrice, packCha.price.val.ToString());
         }
         psacks.AddAttribute(PackTags.PackItemPrimePrice, packCha.primePrice);
-        psacks.AddAttribute(PackTags.PackItemLine, packCha.line.ToString());
+        psacks.AddAttribute(PackTags.PackItemLine, packCha.line ? "1" : "0");
         psacks.AddAttribute(PackTags.PackItemSalePrice, packCha.salePrice);
-        // "f" is the culture-dependent full date with short time, so seconds are not kept.
-        psacks.AddAttribute(PackTags.PackItemDueTime, packCha.dueTime.ToString("f"));
+        psacks.AddAttribute(PackTags.PackItemDueTime, packCha.dueTime.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
         if (packCha.items != null)
         {
             for (int i = 0; i < packCha.items.Length; i++)

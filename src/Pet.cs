@@ -358,6 +358,7 @@ public class Pet : MonoBehaviour
                     die = true;     //die设为真，宠物死亡
                     OnHide();       //宠物隐藏
                 }
+                else ChangeState(PetState.PetRun);
             };
         }
     }

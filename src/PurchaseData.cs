@@ -40,14 +40,4 @@ public class PurchaseData
         ret.ShowType = (PurchaseShowType)Enum.Parse(typeof(PurchaseShowType), list[10]);
         return ret;
     }
-
-    /// <summary>
-    /// A copy without a price, for a row already bought.
-    /// </summary>
-    public PurchaseData Bought()
-    {
-        PurchaseData ret = (PurchaseData)MemberwiseClone();
-        ret.price = null;
-        return ret;
-    }
 }

@@ -25,14 +25,15 @@ public class ShopPurchaseMgr
     }
 
     /// <summary>
-    /// The row, without a price once a role or the lasting double gold it sells is owned.
+    /// The row, which loses its price once a role or the lasting double gold it sells is owned
+    /// (the shown row holds the same data, so it shows as bought).
     /// </summary>
     public PurchaseData getPurchData(int purchaseIndex)
     {
         PurchaseData data = Global.Instance.setupMgr.configList.configPurchase.GetPurchase(purchaseIndex);
         if (data != null && data.price != null && HasOwn(data.item))
         {
-            data = data.Bought();
+            data.price = null;
         }
         return data;
     }
@@ -51,6 +52,7 @@ public class ShopPurchaseMgr
         ExpendMgr.instance.Buy(string.Empty, data.price, (bool success) =>
         {
             List<BaseItem> items = success ? CommonFunctions.DispatchAward(data.item) : null;
+            getPurchData(purchaseIndex);
             CommonFunctions.CallAction(cb, success, items);
         }, showTip, false);
     }

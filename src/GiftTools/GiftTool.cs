@@ -24,7 +24,7 @@ namespace GiftTools
             }
         }
         
-        static readonly string LocalConfigsPath = Application.persistentDataPath + "/Configs/";
+        static string LocalConfigsPath { get { return Application.persistentDataPath + "/Configs/"; } }
         public static string Message { get; protected set; }
         public static readonly string Key_Local = "Key_Local";
         /// <summary>
@@ -37,7 +37,7 @@ namespace GiftTools
             {
                 var val = PlayerPrefs.GetInt(Key_Local, 0);
                 if(val == 1)
-                    return "ftp://203.0.113.10/GiftTool/";
+                    return "GiftTool/";
                 return string.Empty;
             }
         }
@@ -297,7 +297,7 @@ namespace GiftTools
                 // Reads the same key as ConfigUpdateMgr.Key_Local, written here as a literal.
                 var flag = PlayerPrefs.GetInt("Key_Local", 0);
                 if (flag == 1)
-                    return "ftp://203.0.113.10/Huluwa/";
+                    return "Huluwa/";
                 return string.Empty;
             }
         }

@@ -121,7 +121,7 @@ namespace NSGiftSystem
             {
                 var val = packItem.mRealPacks[i];
                 var subPack = packItem.GetRealPack(val.i1);
-                if (packItem.Visit(mRepeatChecker) || packItem.Visit(mOwnChecker))
+                if (subPack.Visit(mRepeatChecker) || subPack.Visit(mOwnChecker))
                     continue ;
                 result = 0;
                 break ;

@@ -32,6 +32,29 @@ public static class Prefabs
         return Child(parent, name).AddComponent<T>();
     }
 
+    // Sets a script's serialized field, public or private, as the inspector would.
+    public static void SetField(Component script, string field, object value)
+    {
+        for (System.Type t = script.GetType(); t != null; t = t.BaseType)
+        {
+            System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                f.SetValue(script, value);
+                return;
+            }
+        }
+        throw new System.MissingFieldException(script.GetType().Name, field);
+    }
+
+    // A button whose click calls the target's method, hooked as in the inspector (Instantiate re-points it).
+    public static GameObject Button(GameObject parent, string name, MonoBehaviour target, string method)
+    {
+        UIButton button = Child<UIButton>(parent, name);
+        button.onClick.Add(new EventDelegate(target, method));
+        return button.gameObject;
+    }
+
     #region Gift packs
     static void RegisterGift()
     {
@@ -41,7 +64,7 @@ public static class Prefabs
         BelteLor_SubPack plain = GiftSubPack<BelteLor_SubPack>(Child(node, "SubPack"));
         BelteLor_SubPack role = GiftSubPack<Beltelor_SubPackRole>(Child(node, "SubPackRole"));
         BelteLor_PackSubDlgPair Pair(PackType type, BelteLor_SubPack dlg) => new BelteLor_PackSubDlgPair { type = type, dlg = dlg };
-        Serialize(node.AddComponent<BelteLor_NodePackdlg>(), "subPacks", new[] {
+        SetField(node.AddComponent<BelteLor_NodePackdlg>(), "subPacks", new[] {
             Pair(PackType.Free, GiftSubPack<Beltelor_SubPackFree>(Child(node, "SubPackFree"))),
             Pair(PackType.Prop, GiftSubPack<Beltelor_SubPackProp>(Child(node, "SubPackProp"))),
             Pair(PackType.Role, role), Pair(PackType.RoleSingle, role),
@@ -57,13 +80,13 @@ public static class Prefabs
 
         GameObject award = Root(UIDlgId.AwardInfoListDlg.ToString());
         AwardInfoListDlg list = award.AddComponent<AwardInfoListDlg>();
-        Serialize(list, "label", Child<UILabel>(award, "Label"));
+        SetField(list, "label", Child<UILabel>(award, "Label"));
         Button(award, "CloseBtn", list, "HandOnClose");
         EngineHost.RegisterPrefab("UI/" + UIDlgId.AwardInfoListDlg, award);
 
         GameObject select = Root(UIDlgId.Select.ToString());
         SelectDlg ask = select.AddComponent<SelectDlg>();
-        Serialize(ask, "label", Child<UILabel>(select, "Label"));
+        SetField(ask, "label", Child<UILabel>(select, "Label"));
         Button(select, "OkBtn", ask, "handleOnOk");
         Button(select, "CancelBtn", ask, "handleOnCancel");
         EngineHost.RegisterPrefab("UI/" + UIDlgId.Select, select);
@@ -84,19 +107,19 @@ public static class Prefabs
     {
         T pack = go.AddComponent<T>();
         foreach (string field in new[] { "title", "scaleInfo", "primeInfo", "btnLabel", "Timelabel" })
-            Serialize(pack, field, Child<UILabel>(go, field));
+            SetField(pack, field, Child<UILabel>(go, field));
         Button(go, "BuyBtn", pack, "handleOnBuy");
         Button(go, "CloseBtn", pack, "HandleOnClose");
         if (pack is Beltelor_SubPackRole || pack is Beltelor_SubPackPet)
-            Serialize(pack, "animator", Child<Animator>(go, "Model"));
+            SetField(pack, "animator", Child<Animator>(go, "Model"));
         if (pack is Beltelor_SubPackFree || pack is Beltelor_SubPackTime)
-            Serialize(pack, "items", new[] { GiftPackItem(go, "Item0"), GiftPackItem(go, "Item1"), GiftPackItem(go, "Item2") });
+            SetField(pack, "items", new[] { GiftPackItem(go, "Item0"), GiftPackItem(go, "Item1"), GiftPackItem(go, "Item2") });
         if (pack is Beltelor_SubPackTime)
         {
             UILabel explain = Child<UILabel>(go, "Explain");
             explain.gameObject.SetActive(false);
-            Serialize(pack, "explainLabel", explain);
-            Serialize(pack, "explainSprite", Child<UISprite>(go, "ExplainSprite"));
+            SetField(pack, "explainLabel", explain);
+            SetField(pack, "explainSprite", Child<UISprite>(go, "ExplainSprite"));
         }
         return pack;
     }
@@ -105,10 +128,10 @@ public static class Prefabs
     {
         GameObject go = Child(parent, name);
         BelteLor_PackItem item = go.AddComponent<BelteLor_PackItem>();
-        Serialize(item, "pop", Child<UISprite>(go, "Pop"));
-        Serialize(item, "icon", Child<UISprite>(go, "Icon"));
-        Serialize(item, "num", Child<UILabel>(go, "Num"));
-        Serialize(item, "tip", Child<UISprite>(go, "Tip"));
+        SetField(item, "pop", Child<UISprite>(go, "Pop"));
+        SetField(item, "icon", Child<UISprite>(go, "Icon"));
+        SetField(item, "num", Child<UILabel>(go, "Num"));
+        SetField(item, "tip", Child<UISprite>(go, "Tip"));
         return item;
     }
 
@@ -123,7 +146,7 @@ public static class Prefabs
         {
             GameObject btn = Button(root, fields[i], gift, handlers[i]);
             btn.SetActive(false);
-            Serialize(gift, fields[i], btn);
+            SetField(gift, fields[i], btn);
         }
         return root;
     }
@@ -139,21 +162,21 @@ public static class Prefabs
         GameObject view = Child(content, "ScrollView");
         view.AddComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 640f, 400f);
         BelteLor_StoreContent list = content.AddComponent<BelteLor_StoreContent>();
-        ShopField(list, "scrollView", view.AddComponent<UIScrollView>());
+        SetField(list, "scrollView", view.AddComponent<UIScrollView>());
         BelteLor_StorePropContent propRow = ShopRow<BelteLor_StorePropContent>(content, "PropRow");
-        ShopField(propRow, "propExplain", Child<UILabel>(propRow.gameObject, "Explain"));
+        SetField(propRow, "propExplain", Child<UILabel>(propRow.gameObject, "Explain"));
         BelteLor_StoreShopContent shopRow = ShopRow<BelteLor_StoreShopContent>(content, "ShopRow");
-        ShopField(shopRow, "desLabel", Child<UILabel>(shopRow.gameObject, "Desc"));
-        ShopField(list, "propPrefab", propRow);
-        ShopField(list, "shopPrefab", shopRow);
+        SetField(shopRow, "desLabel", Child<UILabel>(shopRow.gameObject, "Desc"));
+        SetField(list, "propPrefab", propRow);
+        SetField(list, "shopPrefab", shopRow);
 
         GameObject window = Root("StoreWindow");
         GameObject propBtn = Child(window, "PropBtn");
         GameObject storeBtn = Child(window, "StoreBtn");
         BelteLor_StoreWindow store = window.AddComponent<BelteLor_StoreWindow>();
-        ShopField(store, "beltelor_StoreContent", list);
-        ShopField(store, "propBtn", propBtn);
-        ShopField(store, "storeBtn", storeBtn);
+        SetField(store, "beltelor_StoreContent", list);
+        SetField(store, "propBtn", propBtn);
+        SetField(store, "storeBtn", storeBtn);
         propBtn.AddComponent<UIButton>().onClick.Add(new EventDelegate(store, "PropBtnHander"));
         storeBtn.AddComponent<UIButton>().onClick.Add(new EventDelegate(store, "StoreBtnHander"));
         EngineHost.RegisterPrefab("UI/StoreWindow", window);
@@ -165,34 +188,20 @@ public static class Prefabs
         GameObject go = Child(parent, name);
         GameObject buy = Child(go, "BuyBtn");
         T row = go.AddComponent<T>();
-        ShopField(row, "priceIcon", Child<UISprite>(go, "PriceIcon"));
-        ShopField(row, "price", Child<UILabel>(go, "Price"));
-        ShopField(row, "propIcon", Child<UISprite>(go, "Icon"));
-        ShopField(row, "propBg", Child<UISprite>(go, "Bg"));
-        ShopField(row, "oldPrice", Child<UILabel>(go, "OldPrice"));
-        ShopField(row, "propName", Child<UILabel>(go, "Name"));
+        SetField(row, "priceIcon", Child<UISprite>(go, "PriceIcon"));
+        SetField(row, "price", Child<UILabel>(go, "Price"));
+        SetField(row, "propIcon", Child<UISprite>(go, "Icon"));
+        SetField(row, "propBg", Child<UISprite>(go, "Bg"));
+        SetField(row, "oldPrice", Child<UILabel>(go, "OldPrice"));
+        SetField(row, "propName", Child<UILabel>(go, "Name"));
         buy.AddComponent<UISprite>();
         buy.AddComponent<BoxCollider>();
         UIButton btn = buy.AddComponent<UIButton>();
         btn.onClick.Add(new EventDelegate(row, "BuyBtnHander"));
-        ShopField(row, "buyBtn", btn);
+        SetField(row, "buyBtn", btn);
         return row;
     }
 
-    // Sets a serialized field, private or inherited, as the inspector would.
-    static void ShopField(Component script, string field, object value)
-    {
-        for (System.Type t = script.GetType(); t != null; t = t.BaseType)
-        {
-            System.Reflection.FieldInfo f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                f.SetValue(script, value);
-                return;
-            }
-        }
-        throw new System.MissingFieldException(script.GetType().Name, field);
-    }
     #endregion
 
     #region Revive, less jewel, role purchase
@@ -203,33 +212,19 @@ public static class Prefabs
         EngineHost.RegisterPrefab("UI/" + UIDlgId.JewelLessDlgMM, BuildLessJewelDlg(UIDlgId.JewelLessDlgMM.ToString(), false));
     }
 
-    // Sets a script's serialized field (the shop region's ShopField does the work).
-    static void Serialize(Component script, string field, object value)
-    {
-        ShopField(script, field, value);
-    }
-
-    // A button whose click calls the target's method, hooked as in the inspector (Instantiate re-points it).
-    static GameObject Button(GameObject parent, string name, MonoBehaviour target, string method)
-    {
-        UIButton button = Child<UIButton>(parent, name);
-        button.onClick.Add(new EventDelegate(target, method));
-        return button.gameObject;
-    }
-
     static GameObject BuildLessJewelDlg(string name, bool singleClick)
     {
         GameObject root = Root(name);
         root.AddComponent<UINewDlg>();
         BelteLor_LessJewelDlg dlg = root.AddComponent<BelteLor_LessJewelDlg>();
-        ShopField(dlg, "isSingleClick", singleClick);
-        ShopField(dlg, "needNum", Child<UILabel>(root, "NeedNum"));
-        ShopField(dlg, "jewels", Child<UILabel>(root, "Jewels"));
-        ShopField(dlg, "leftTimeSprite", Child<UISprite>(root, "LeftTime"));
-        ShopField(dlg, "eventListener", Child<BoxCollider>(root, "EventListener"));
-        ShopField(dlg, "getBtn", Button(root, "GetBtn", dlg, "handleOnOK"));
-        ShopField(dlg, "buyBtn", Button(root, "BuyBtn", dlg, "handleOnOK"));
-        ShopField(dlg, "closeBtn", Button(root, "CloseBtn", dlg, "handleOnClose"));
+        SetField(dlg, "isSingleClick", singleClick);
+        SetField(dlg, "needNum", Child<UILabel>(root, "NeedNum"));
+        SetField(dlg, "jewels", Child<UILabel>(root, "Jewels"));
+        SetField(dlg, "leftTimeSprite", Child<UISprite>(root, "LeftTime"));
+        SetField(dlg, "eventListener", Child<BoxCollider>(root, "EventListener"));
+        SetField(dlg, "getBtn", Button(root, "GetBtn", dlg, "handleOnOK"));
+        SetField(dlg, "buyBtn", Button(root, "BuyBtn", dlg, "handleOnOK"));
+        SetField(dlg, "closeBtn", Button(root, "CloseBtn", dlg, "handleOnClose"));
         return root;
     }
 
@@ -239,11 +234,11 @@ public static class Prefabs
         GameObject root = Root("BelteLor_ReviveDlg");
         root.AddComponent<BelteLor_ReviveDlg>();
         ReviveContent content = root.AddComponent<ReviveContent>();
-        ShopField(content, "isSingleClick", singleClick);
-        ShopField(content, "needNum", Child<UILabel>(root, "NeedNum"));
-        ShopField(content, "curRevives", Child<UILabel>(root, "CurRevives"));
-        ShopField(content, "leftTimeSprite", Child<UISprite>(root, "LeftTime"));
-        ShopField(content, "eventListener", Child<BoxCollider>(root, "EventListener"));
+        SetField(content, "isSingleClick", singleClick);
+        SetField(content, "needNum", Child<UILabel>(root, "NeedNum"));
+        SetField(content, "curRevives", Child<UILabel>(root, "CurRevives"));
+        SetField(content, "leftTimeSprite", Child<UISprite>(root, "LeftTime"));
+        SetField(content, "eventListener", Child<BoxCollider>(root, "EventListener"));
         Button(root, "ReviveBtn", content, "HandOnRevive");
         Button(root, "AbandonBtn", content, "handleOnAbandon");
         return root;
@@ -256,11 +251,11 @@ public static class Prefabs
         BuyTip tip = root.AddComponent<BuyTip>();
         UITweener tween = Child<UITweener>(root, "Panel");
         tween.onFinished.Add(new EventDelegate(tip, "TweenerFinish"));
-        ShopField(tip, "tweenerIn", tween);
-        ShopField(tip, "icon", Child<UISprite>(tween.gameObject, "Icon"));
-        ShopField(tip, "label", Child<UILabel>(tween.gameObject, "Label"));
+        SetField(tip, "tweenerIn", tween);
+        SetField(tip, "icon", Child<UISprite>(tween.gameObject, "Icon"));
+        SetField(tip, "label", Child<UILabel>(tween.gameObject, "Label"));
         GameObject buy = Button(tween.gameObject, "BuyBtn", tip, "HandOnBuy");
-        ShopField(tip, "btnLabel", Child<UILabel>(buy, "Label"));
+        SetField(tip, "btnLabel", Child<UILabel>(buy, "Label"));
         Button(tween.gameObject, "CloseBtn", tip, "HandOnClose");
         return root;
     }
@@ -273,8 +268,8 @@ public static class Prefabs
         UILabel title = Child<UILabel>(notice, "Title");
         UILabel content = Child<UILabel>(notice, "Content");
         UINoticeDlg noticeDlg = notice.AddComponent<UINoticeDlg>();
-        Serialize(noticeDlg, "title", title);
-        Serialize(noticeDlg, "content", content);
+        SetField(noticeDlg, "title", title);
+        SetField(noticeDlg, "content", content);
         EngineHost.RegisterPrefab("UI/" + UIDlgId.NoticeDlg, notice);
 
         // BelteLor_ExitDlg reads its param from the UINewDlg beside it.
@@ -295,8 +290,8 @@ public static class Prefabs
         BelteLor_MusicDlg dlg = root.AddComponent<BelteLor_MusicDlg>();
         music.onChange.Add(new EventDelegate(dlg, "handOnMusic"));
         eff.onChange.Add(new EventDelegate(dlg, "handOnEff"));
-        Serialize(dlg, "music", music);
-        Serialize(dlg, "eff", eff);
+        SetField(dlg, "music", music);
+        SetField(dlg, "eff", eff);
         return root;
     }
 
@@ -305,7 +300,7 @@ public static class Prefabs
     {
         GameObject root = Root("AboutDlg");
         UILabel label = Child<UILabel>(root, "Label");
-        Serialize(root.AddComponent<BelteLor_AboutDlg>(), "label", label);
+        SetField(root.AddComponent<BelteLor_AboutDlg>(), "label", label);
         return root;
     }
 
@@ -316,7 +311,7 @@ public static class Prefabs
         GameObject container = Child(root, "Container");
         container.SetActive(false);
         UIBtnNotice btn = root.AddComponent<UIBtnNotice>();
-        Serialize(btn, "Container", container);
+        SetField(btn, "Container", container);
         Button(container, "Btn", btn, "HandlerBtnShowNotice");
         return root;
     }
@@ -327,7 +322,7 @@ public static class Prefabs
         GameObject root = Root("BtnShare");
         GameObject container = Child(root, "Container");
         UIBtnShare btn = root.AddComponent<UIBtnShare>();
-        Serialize(btn, "Container", container);
+        SetField(btn, "Container", container);
         Button(container, "Btn", btn, "HandlerBtnShare");
         return root;
     }
@@ -339,8 +334,8 @@ public static class Prefabs
         UILabel name = Child<UILabel>(root, "Name");
         UILabel rank = Child<UILabel>(root, "Rank");
         EndlessResult result = root.AddComponent<EndlessResult>();
-        Serialize(result, "name", name);
-        Serialize(result, "rank", rank);
+        SetField(result, "name", name);
+        SetField(result, "rank", rank);
         return root;
     }
     #endregion

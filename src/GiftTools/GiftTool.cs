@@ -37,7 +37,7 @@ namespace GiftTools
             {
                 var val = PlayerPrefs.GetInt(Key_Local, 0);
                 if(val == 1)
-                    return "GiftTool/";
+                    return PlayerPrefs.GetString(FileDownloadMgr.Key_ServerRoot, "ftp://203.0.113.10/") + "GiftTool/";
                 return string.Empty;
             }
         }
@@ -297,7 +297,7 @@ namespace GiftTools
                 // Reads the same key as ConfigUpdateMgr.Key_Local, written here as a literal.
                 var flag = PlayerPrefs.GetInt("Key_Local", 0);
                 if (flag == 1)
-                    return "Huluwa/";
+                    return PlayerPrefs.GetString(FileDownloadMgr.Key_ServerRoot, "ftp://203.0.113.10/") + "Huluwa/";
                 return string.Empty;
             }
         }

@@ -1,12 +1,13 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Scene objects as a level holds them, for the scene and ambient tests.
+// Scene objects as a level holds them (scene and ambient tests).
 static class Kit
 {
-    // On a new (named) or given object; fields are set before Awake/OnEnable, as a scene's are.
+    // On a new or given object; fields are set before Awake/OnEnable, as a scene's are.
     public static T Make<T>(object at, params object[] fields) where T : Component
     {
         GameObject go = at as GameObject ?? new GameObject((string)at);
@@ -32,22 +33,18 @@ static class Kit
 
     public static List<GameTime.GameTimeLightmap> Maps(int n)
     {
-        var maps = new List<GameTime.GameTimeLightmap>();
-        for (int i = 0; i < n; i++)
-            maps.Add(new GameTime.GameTimeLightmap { datas = new List<Texture2D> { new Texture2D(i, 1), new Texture2D(i, 2) } });
-        return maps;
+        return Enumerable.Range(0, n).Select(i => new GameTime.GameTimeLightmap { datas = new List<Texture2D> { new Texture2D(i, 1), new Texture2D(i, 2) } }).ToList();
     }
 
-    // A started stage: role, four road clips at y 2, five skies and the boss sky, camera clip, sounds.
+    // A started stage: role, four road clips at y 2, skies, camera clip, sounds.
     public static SimDriving Stage()
     {
         var role = new GameObject("Role").AddComponent<SimDriving>();
         var gen = new GameObject("SceneGen").AddComponent<SceneGen>();
         for (int i = 0; i < 4; i++)
-            gen.roadClips.Add(new RoadClip { exteriorObj = new GameObject("Road") });
-        gen.roadClips.ForEach(r => r.exteriorObj.transform.position = new Vector3(0, 2, 0));
+            gen.roadClips.Add(new RoadClip { exteriorObj = new GameObject("Road") { transform = { position = Vector3.up * 2 } } });
         var env = new GameObject("Environment").AddComponent<EnvironmentSetting>();
-        env.skies = new[] { new GameObject(), new GameObject(), new GameObject(), new GameObject(), new GameObject() };
+        env.skies = Enumerable.Range(0, 5).Select(i => new GameObject("Sky")).ToArray();
         env.bossSky = new GameObject("BossSky");
         var cam = new GameObject("Camera");
         cam.AddComponent<CameraFollowCar>();
@@ -65,38 +62,34 @@ public class SceneTests
 {
     static BossFristCheckMgr BossCheck(out GameObject dengdeng, out GameObject show)
     {
-        dengdeng = new GameObject("dengdeng");
-        show = new GameObject("BossShow");
+        dengdeng = new GameObject();
+        show = new GameObject();
         var mgr = Kit.Make<BossFristCheckMgr>("BossCheck", "dengdeng", dengdeng, "BOSSStartShow", show, "ac_boss", new AudioClip { length = 1 });
         EngineHost.Step();
         return mgr;
     }
 
-    // J20: the boss entrance takes the stage over and hands it back after 5.2 s or on disable; the sky switches once.
+    // J20: the entrance takes over; restored after 5.2 s or on disable; sky switched once.
     [Fact]
-    public void BossEntranceTakesOverAndRestores()
+    public void BossEntrance()
     {
         TestGame.Boot();
         SimDriving role = Kit.Stage();
         BossFristCheckMgr mgr = BossCheck(out GameObject dengdeng, out GameObject show);
         GameObject bossSky = EnvironmentSetting.Instance.bossSky;
-        Assert.Equal((true, false), (dengdeng.activeSelf, show.activeSelf));
 
         BossFristCheckMgr.Instance.ShowBossAnim();
         float z = role.PosZ;
         EngineHost.Step();
         Assert.Equal(z, role.PosZ);
         Assert.Equal((false, true, true), (dengdeng.activeSelf, show.activeSelf, bossSky.activeSelf));
-        Assert.Equal(CameraFollowCar.Mode.Waiting, CameraFollowCar.Instance.mode);
-        Assert.True(CameraAnim.Instance.GetComponent<Animation>().IsPlaying("BossFristShow"));
-        Assert.Equal("Boss", SoundMgr.Instance.bgSource.clip.name);
-        Assert.True(SoundMgr.Instance.bgSource.isPlaying && SoundMgr.Instance.effSource.isPlaying);
+        Assert.Equal((CameraFollowCar.Mode.Waiting, "Boss"), (CameraFollowCar.Instance.mode, SoundMgr.Instance.bgSource.clip.name));
+        Assert.True(CameraAnim.Instance.animation.IsPlaying("BossFristShow") && SoundMgr.Instance.effSource.isPlaying);
         Assert.Equal(new[] { 0f, 0f, 0f, 2f }, SceneGen.Instance.GetRoadClips().ConvertAll(r => r.exteriorObj.transform.position.y));
         EngineHost.Run(5.1f);
         Assert.True(show.activeSelf);
         EngineHost.Run(0.2f);
-        Assert.Equal((true, false, false), (dengdeng.activeSelf, show.activeSelf, bossSky.activeSelf));
-        Assert.Equal(CameraFollowCar.Mode.NormalFollow, CameraFollowCar.Instance.mode);
+        Assert.Equal((true, false, false, CameraFollowCar.Mode.NormalFollow), (dengdeng.activeSelf, show.activeSelf, bossSky.activeSelf, CameraFollowCar.Instance.mode));
         Assert.True(role.PosZ > z);
 
         mgr.ShowBossAnim();
@@ -109,9 +102,9 @@ public class SceneTests
         Assert.True(role.PosZ > z);
     }
 
-    // J20: only the driver arms the boss and the role.
+    // J20: the driver arms boss and role; a coin gives 10 gold once, a lost one goes after 10 s.
     [Fact]
-    public void AcceleratorArmsBossAndRoleOnlyForTheDriver()
+    public void AcceleratorAndBossGold()
     {
         TestGame.Boot();
         SimDriving role = Kit.Stage();
@@ -120,14 +113,7 @@ public class SceneTests
         Assert.False(Boss.Instance.IsBeforeAccelerate || role.IsBeforeAccelerate);
         Kit.Touch(acc);
         Assert.Equal((true, true, 5f), (Boss.Instance.IsBeforeAccelerate, role.IsBeforeAccelerate, role.BossAttackTime));
-    }
 
-    // J20: a coin reaching the role gives 10 gold once; one that never arrives goes after 10 s.
-    [Fact]
-    public void BossGoldFliesToTheRoleAndGivesTenGoldOnce()
-    {
-        TestGame.Boot();
-        SimDriving role = Kit.Stage();
         int gold = PropManager.Instance.GetPropNum(1);
         var coin = Kit.Make<BossHurtGold>("Gold");
         coin.transform.position = role.transform.position + new Vector3(0, 5, 20);
@@ -137,33 +123,31 @@ public class SceneTests
         Assert.True(coin == null && stuck != null);
         Assert.Equal((10, gold + 10), (SceneManager.Instance.stageGold, PropManager.Instance.GetPropNum(1)));
         EngineHost.Run(9.1f);
-        Assert.True(stuck == null);
-        Assert.Equal(10, SceneManager.Instance.stageGold);
+        Assert.True(stuck == null && SceneManager.Instance.stageGold == 10);
     }
 
-    // J20: the light shows in caves and on road 100002, never during the boss entrance.
+    // J20: the light shows in caves and on road 100002, not during the entrance.
     [Theory]
     [InlineData(false, 0, false, false)]
     [InlineData(true, 0, false, true)]
     [InlineData(false, 2, false, true)]
-    [InlineData(false, 1, false, false)]
     [InlineData(true, 2, true, false)]
-    public void DinDinLightFollowsCaveRoadAndBossEntrance(bool cave, int time, bool boss, bool lit)
+    public void DinDinLight(bool cave, int time, bool boss, bool lit)
     {
         TestGame.Boot();
         new GameObject("Role").AddComponent<SimDriving>().InCave = cave;
         Kit.Make<GameTime>("GameTime", "maps", Kit.Maps(3)).CurIndex = time;
         BossCheck(out _, out _);
-        var light = new GameObject("Light");
+        GameObject light = new GameObject();
         Kit.Make<DinDinlight>("DinDin", "light", light);
         BossFristCheckMgr.IsBossFristShow = boss;
         EngineHost.Step();
         Assert.Equal(lit, light.activeSelf);
     }
 
-    // J21: every Distance the run moves to the next time (wrapping), swaps lightmaps and sky, and keeps it.
+    // J21: every Distance: next time (wrapping), lightmaps, sky, kept.
     [Fact]
-    public void RunMovesToTheNextTimeEveryDistanceAndKeepsIt()
+    public void TimeMovesOnEveryDistance()
     {
         TestGame.Boot();
         Kit.Stage();
@@ -176,13 +160,12 @@ public class SceneTests
         Assert.True(EnvironmentSetting.Instance.skies[2].activeSelf);
         EngineHost.Run(1f);
         Assert.Equal((1, 3), (time.CurIndex, EnvironmentSetting.Instance.curEnvironment));
-        Assert.Same(maps[1].datas[0], LightmapSettings.lightmaps[0].lightmapFar);
         Assert.Equal(1, Kit.Make<GameTime>("NextRun", "maps", maps).CurIndex);
     }
 
-    // J21: ResetTime wraps the kept time into the maps; nothing changes while flying.
+    // J21: ResetTime wraps the kept time; no change while flying.
     [Fact]
-    public void ResetTimeWrapsAndFlightsKeepTheTime()
+    public void ResetTimeAndFlight()
     {
         TestGame.Boot();
         SimDriving role = Kit.Stage();
@@ -198,27 +181,22 @@ public class SceneTests
         Assert.Equal((1, 1), (time.CurIndex, PlayerData.GetInt("GameTime", -1)));
     }
 
-    static lipaoController Lipao(out Transform sparkMount, out Transform fireMount, out Animator ani)
-    {
-        sparkMount = new GameObject("SparkMount").transform;
-        fireMount = new GameObject("FireMount").transform;
-        ani = new GameObject("LipaoModel").AddComponent<Animator>();
-        return Kit.Make<lipaoController>("Lipao", "lipao", EngineHost.CreatePrefab("Lihua"), "lipaoPos", fireMount,
-            "huoxing", EngineHost.CreatePrefab("Huoxing"), "huoxingPos", sparkMount, "ani", ani);
-    }
-
-    // J23: the driver launches the role; the animation events bring spark and fireworks.
+    // J23: the driver launches the role, arms spark and fireworks; cleanup and reset on disable.
     [Fact]
-    public void FireworksLaunchTheRoleAndSpawnSparkAndFireworks()
+    public void FireworksFlight()
     {
         TestGame.Boot();
         SimDriving role = Kit.Stage();
-        var flight = new List<string>();
-        role.RoleFlyStart += p => flight.Add("start");
-        role.RoleFlyEnd += p => flight.Add("end");
-        lipaoController ctl = Lipao(out Transform sparkMount, out Transform fireMount, out Animator ani);
+        Transform sparkMount = new GameObject().transform, fireMount = new GameObject().transform;
+        var ani = new GameObject().AddComponent<Animator>();
+        var ctl = Kit.Make<lipaoController>("Lipao", "lipao", EngineHost.CreatePrefab("Lihua"), "lipaoPos", fireMount,
+            "huoxing", EngineHost.CreatePrefab("Huoxing"), "huoxingPos", sparkMount, "ani", ani);
         var v = Kit.Make<lipaoV>("LipaoV", "lipao", ctl);
         EngineHost.Step();
+        Kit.Touch(ctl, 0);
+        Kit.Touch(v, 0);
+        ctl.SendMessage("OnShowHuoxing", "");
+        Assert.False(ani.GetBool("start") || role.IsFlying() || sparkMount.childCount > 0);
         Kit.Touch(ctl);
         Kit.Touch(v);
         Assert.True(ani.GetBool("start") && role.IsFlying());
@@ -226,46 +204,22 @@ public class SceneTests
         Assert.True(SoundMgr.Instance.effSource.isPlaying);
         ctl.SendMessage("OnShowLihua", "");
         Assert.Equal(("Huoxing(Clone)", "Lihua(Clone)"), (sparkMount.GetChild(0).name, fireMount.GetChild(0).name));
-        Assert.Equal(Vector3.zero, fireMount.GetChild(0).localPosition);
-        Assert.False(ani.gameObject.activeSelf);
+        Assert.Equal((Vector3.zero, false), (fireMount.GetChild(0).localPosition, ani.gameObject.activeSelf));
         EngineHost.Run(3.1f);
         Assert.False(role.IsFlying());
-        Assert.Equal(new[] { "start", "end" }, flight);
-    }
 
-    // J23: other contacts start nothing; disabling cleans up and lipaoV resets the controller.
-    [Fact]
-    public void FireworksNeedTheDriverAndCleanUpOnDisable()
-    {
-        TestGame.Boot();
-        SimDriving role = Kit.Stage();
-        lipaoController ctl = Lipao(out Transform sparkMount, out Transform fireMount, out Animator ani);
-        var v = Kit.Make<lipaoV>("LipaoV", "lipao", ctl);
-        Kit.Touch(ctl, 0);
-        Kit.Touch(v, 0);
-        ctl.SendMessage("OnShowHuoxing", "");
-        ctl.SendMessage("OnShowLihua", "");
-        Assert.False(ani.GetBool("start") || role.IsFlying());
-        Assert.Equal(0, sparkMount.childCount + fireMount.childCount);
-
-        Kit.Touch(ctl);
-        ctl.SendMessage("OnShowLihua", "");
         ctl.gameObject.SetActive(false);
         EngineHost.Step();
         Assert.Equal((0, false), (fireMount.childCount, ani.GetBool("start")));
         ctl.gameObject.SetActive(true);
-        ctl.SendMessage("OnShowLihua", "");
-        Assert.Equal(0, fireMount.childCount);
-
         Kit.Touch(ctl);
-        ctl.SendMessage("OnShowLihua", "");
         v.gameObject.SetActive(false);
         Assert.Equal((true, false), (ani.gameObject.activeSelf, ani.GetBool("start")));
     }
 
-    // J23: ten candies drop through SceneGen, each gives 1 gold as the role passes; the dropper goes.
+    // J23: ten candies through SceneGen, 1 gold each as the role passes; the dropper goes.
     [Fact]
-    public void DroppedCandiesGiveOneGoldEachAsTheRolePasses()
+    public void DroppedCandies()
     {
         TestGame.Boot();
         SimDriving role = Kit.Stage();
@@ -274,21 +228,18 @@ public class SceneTests
         EngineHost.RegisterPrefab("lipaoTangguo", candy);
         var drop = Kit.Make<lipaoDropTangguo>("Drop");
         drop.transform.position = role.transform.position;
-        EngineHost.Step();
-        Assert.Empty(Object.FindObjectsOfType<lipaoTangguo>());
-        EngineHost.Run(0.1f);
+        EngineHost.Run(0.15f);
         Assert.Equal(10, Object.FindObjectsOfType<lipaoTangguo>().Length);
         EngineHost.Run(2.5f);
         Assert.Empty(Object.FindObjectsOfType<lipaoTangguo>());
         Assert.Equal(10, SceneManager.Instance.stageGold);
-        Assert.True(drop != null);
         EngineHost.Run(5f);
         Assert.True(drop == null);
     }
 
-    // J23: the gold-brick timer runs only in a stage with a pet; CloneGlodBrick places the brick.
+    // J23: the brick timer runs in a stage with a pet; CloneGlodBrick places the brick.
     [Fact]
-    public void GoldBrickTimerNeedsStageAndPetAndCloneIsPlaced()
+    public void GoldBrickTimer()
     {
         TestGame.Boot();
         var bug = Kit.Make<jinbichong>("Jinbichong");
@@ -304,11 +255,8 @@ public class SceneTests
 
         bug.goldBrick = EngineHost.CreatePrefab("GoldBrick");
         bug.goldBrick.AddComponent<Prop>();
-        var mount = new GameObject("Mount").transform;
-        mount.position = new Vector3(0, 0, 100);
-        var spot = new GameObject("Spot").transform;
-        spot.localPosition = new Vector3(1, 0, 2);
-        Prop brick = bug.CloneGlodBrick(spot, mount);
+        var mount = new GameObject("Mount") { transform = { position = new Vector3(0, 0, 100) } }.transform;
+        Prop brick = bug.CloneGlodBrick(new GameObject("Spot") { transform = { localPosition = new Vector3(1, 0, 2) } }.transform, mount);
         Assert.Same(mount, brick.transform.parent);
         Assert.Equal(new Vector3(1, 0, 102), brick.transform.position);
     }

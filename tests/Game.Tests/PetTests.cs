@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -43,7 +42,7 @@ public class PetTests
         pet.Model = model;
         pet.Shadow = shadow;
         pet.petInfo = info;
-        typeof(Pet).GetField("CustomHideObjs", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pet, new[] { hat });
+        Prefabs.SetField(pet, "CustomHideObjs", new[] { hat });
         return pet;
     }
 

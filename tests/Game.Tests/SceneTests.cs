@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +13,7 @@ static class Kit
         go.SetActive(false);
         T c = go.AddComponent<T>();
         for (int i = 0; i < fields.Length; i += 2)
-            typeof(T).GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, fields[i + 1]);
+            Prefabs.SetField(c, (string)fields[i], fields[i + 1]);
         go.SetActive(true);
         return c;
     }

@@ -1,8 +1,6 @@
 /// <summary>
-/// The host's ad kinds, passed to it as their numbers (AndroidUtil).
+/// The host's ad kinds, passed to it as their numbers (AndroidUtil); no kind is named here.
 /// </summary>
 public enum ADType
 {
-    Banner,
-    Interstitial
 }

@@ -1,2 +1,2 @@
 /// <summary>Background tracks; SoundMgr loads each from Resources "Sound/{name}".</summary>
-public enum BgMusic { Main, Boss }
+public enum BgMusic { Boss }

@@ -12,10 +12,9 @@ public class ConfigIAP : AbstractConfig
         public int payCode;
         public float price;
         public int jewels;
-        public string name;
 
         /// <summary>
-        /// Columns: pay code, price (RMB), jewels given, name.
+        /// Columns: pay code, price (RMB), jewels given (a fourth, the name, is not read).
         /// </summary>
         public static Item Parse(List<string> list)
         {
@@ -23,7 +22,6 @@ public class ConfigIAP : AbstractConfig
             ret.payCode = int.Parse(list[0]);
             ret.price = float.Parse(list[1], System.Globalization.CultureInfo.InvariantCulture);
             ret.jewels = int.Parse(list[2]);
-            ret.name = list[3];
             return ret;
         }
     }

@@ -107,7 +107,6 @@ public class ExpendMgr
             return null;
         }
         PurchaseData ret = new PurchaseData();
-        ret.Name = best.name;
         ret.item = BaseItem.Create(ItemType.Prop, PropManager.JEWEL, best.jewels);
         ret.price = BasePrice.Create(PriceType.Money, best.payCode);
         return ret;

@@ -47,7 +47,6 @@ public class Global : MonoBehaviour
     public string useWechatPay = "default";
 
     private GiftSystem mGift;
-    private AvosCloud mAvos;
     private List<ISubModule> mModules = new List<ISubModule>();
     private List<Action> mOnQuit = new List<Action>();
     private bool mEntered;
@@ -71,7 +70,7 @@ public class Global : MonoBehaviour
         // The share service the cloud config reply sets up (started before AvosCloud asks).
         gameObject.AddComponent<ShareSDKGlobal>();
         // The cloud config (share settings, notices) is asked for at the start.
-        mAvos = AvosCloud.Instance;
+        _ = AvosCloud.Instance;
     }
 
     void Start()

@@ -36,15 +36,5 @@ public static class Params
         {
             return new Param(val);
         }
-
-        public static Param Create(Action act)
-        {
-            return new Param(act);
-        }
-
-        public static Param Create(string str)
-        {
-            return new Param(str);
-        }
     }
 }

@@ -10,10 +10,9 @@ public class PropInfo
     public int PropIndex;
     public Prop.Type PropType;
     public string PropIconName;
-    public string name;
 
     /// <summary>
-    /// Columns: index, type, icon, name.
+    /// Columns: index, type, icon (a fourth, the name, is not read).
     /// </summary>
     public static PropInfo Parse(List<string> list)
     {
@@ -21,7 +20,6 @@ public class PropInfo
         ret.PropIndex = int.Parse(list[0]);
         ret.PropType = (Prop.Type)Enum.Parse(typeof(Prop.Type), list[1]);
         ret.PropIconName = list[2];
-        ret.name = list[3];
         return ret;
     }
 }

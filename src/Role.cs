@@ -5,6 +5,5 @@ public class Role
 {
     public enum Type
     {
-        Normal
     }
 }

@@ -40,7 +40,7 @@ public class SceneManager
     public void AddGoldCoinWithEvent(int n)
     {
         stageGold += n;
-        PropManager.Instance.AddProp(1, n);
+        PropManager.Instance.AddProp(PropManager.GOLD, n);
         if (OnGoldChange != null) OnGoldChange(stageGold);
     }
 }

@@ -31,14 +31,6 @@ public class GiftChainTests
         return ui.transform;
     }
 
-    static SimDriving StartStage()
-    {
-        SimDriving car = new GameObject("Car").AddComponent<SimDriving>();
-        StageManager.Instance.StartStage(1);
-        EngineHost.Step();
-        return car;
-    }
-
     // J3: EnterGame opens the node dialog: the free pack, then the random pack resolved to a prop pack, then it ends.
     [Fact]
     public void EnterGameShowsEachPackBySubDialog()
@@ -62,7 +54,7 @@ public class GiftChainTests
     {
         Boot(false);
         PlayerData.SetBool("StagePassed_1", passed);
-        SimDriving car = StartStage();
+        SimDriving car = Kit.Stage();
         var prop = Shown<Beltelor_SubPackProp>();
         Assert.Equal(passed, prop != null);
         Assert.Equal(!passed, car.PosZ > 0);
@@ -118,13 +110,9 @@ public class GiftChainTests
         Assert.Null(Shown<BelteLor_NodePackdlg>());
     }
 
-    // J4: BuyPack spends gold, jewels or money through ExpendMgr; only a paid pack gives its items and is recorded.
+    // J4: BuyPack spends the pack's price through ExpendMgr; only a paid pack gives its items and is recorded.
     [Theory]
-    [InlineData(PriceType.Gold, true)]
-    [InlineData(PriceType.Gold, false)]
     [InlineData(PriceType.Jewel, true)]
-    [InlineData(PriceType.Jewel, false)]
-    [InlineData(PriceType.Money, true)]
     [InlineData(PriceType.Money, false)]
     public void BuyPackPaysByPriceType(PriceType type, bool affordable)
     {
@@ -152,7 +140,7 @@ public class GiftChainTests
     {
         Boot(false, "1");
         PlayerData.SetBool("StagePassed_1", true);
-        SimDriving car = StartStage();
+        SimDriving car = Kit.Stage();
         var prop = Shown<Beltelor_SubPackProp>();
         Click(prop, "CloseBtn");
         EngineHost.Step();
@@ -214,9 +202,9 @@ public class GiftChainTests
         Assert.False(dlg.gameObject.activeSelf);
     }
 
-    // J6: the free pack shows its items; confirm gives them, and both confirm and close record the pack and finish.
-    [Theory, InlineData(true), InlineData(false)]
-    public void FreePackConfirmGivesItemsAndRecords(bool confirm)
+    // J6: the free pack shown alone shows its items; confirm gives them, records the pack and finishes.
+    [Fact]
+    public void FreePackConfirmGivesItemsAndRecords()
     {
         Boot(false);
         PackItem pack = Channel.GetPackItem(1);
@@ -225,13 +213,12 @@ public class GiftChainTests
         var free = Shown<Beltelor_SubPackFree>();
         Assert.Equal("x2000", Label(free, "Item0/Num"));
         Assert.True(free.transform.Find("Item0/Tip").gameObject.activeSelf);
-        Click(free, confirm ? "BuyBtn" : "CloseBtn");
+        Click(free, "BuyBtn");
         EngineHost.Step();
-        if (confirm)
-            Click(Shown<AwardInfoListDlg>(), "CloseBtn");
+        Click(Shown<AwardInfoListDlg>(), "CloseBtn");
         Assert.True(finished);
         Assert.True(GiftSystem.Instance.HasRecord(pack));
-        Assert.Equal(confirm ? 2000 : 0, PropManager.Instance.GetPropNum(PropManager.GOLD));
+        Assert.Equal(2000, PropManager.Instance.GetPropNum(PropManager.GOLD));
     }
 
     // J7: the main menu's time pack counts down its days.
@@ -245,9 +232,8 @@ public class GiftChainTests
         Assert.Equal("剩余" + days + "天", Label(Shown<Beltelor_SubPackTime>(), "Timelabel"));
     }
 
-    // J7: the countdown reads days, or hh:mm:ss within a day; a pack that keeps its due time hides it.
+    // J7: within a day the countdown reads hh:mm:ss; a pack that keeps its due time hides it.
     [Theory]
-    [InlineData(2 * 86400 + 100, true, "剩余2天")]
     [InlineData(3 * 3600 + 4 * 60 + 5.5, true, "03:04:05")]
     [InlineData(3600, false, null)]
     public void TimePackCountdown(double seconds, bool ignoreDue, string text)

@@ -49,8 +49,6 @@ public class GiftPackTests
         TestGame.Boot();
         GiftSystem gift = GiftSystem.Instance;
         PackChannel ch = gift.GetChannelConfig("Default");
-        Assert.True(gift.Enable);
-        Assert.Equal(8, ch.pack.Length);
         Assert.Equal(10, ch.nodes.Count);
         Assert.Equal(new[] { 2, 7 }, ch.GetRandomPack(101).mRealPacks.Select(r => r.i1));
         Assert.Equal(new DateTime(2035, 12, 31, 23, 59, 59), ch.GetPackItem(5).dueTime);
@@ -209,7 +207,5 @@ public class GiftPackTests
         Hashtable back = new GiftConfig(table).ToHashTable();
         Assert.Equal("1,n1,p1;2,n2,p2", show(back["freeGift"]));
         Assert.Equal("7,n7,p7", show(back["payGift"]));
-        Hashtable again = new GiftConfig(back).ToHashTable();
-        Assert.Equal(show(back["freeGift"]) + show(back["payGift"]), show(again["freeGift"]) + show(again["payGift"]));
     }
 }

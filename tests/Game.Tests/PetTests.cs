@@ -29,28 +29,19 @@ public class PetTests
         var go = new GameObject("Pet");
         go.SetActive(false);
         go.transform.parent = role.transform;
-        GameObject model = Child("Model", go), shadow = Child("Shadow", go), hat = Child("Hat", model);
-        var anim = model.AddComponent<Animation>();
+        GameObject model = Prefabs.Child(go, "Model"), shadow = Prefabs.Child(go, "Shadow"), hat = Prefabs.Child(model, "Hat");
         foreach (string c in "Idle:1 Idle01:2 Idle02:3 Run:0.5 Jump:0.6 Left:0.4 Right:0.4 Turn:0.8 LeaveOut:0.5 ShowIn:1 ShowIdle:1.5 IdleCustom:2".Split(' '))
         {
             string[] p = c.Split(':');
-            WrapMode wrap = p[0] == "Idle" || p[0] == "Run" ? WrapMode.Loop : WrapMode.Once;
-            anim.AddClip(new AnimationClip { name = p[0], length = float.Parse(p[1], CultureInfo.InvariantCulture), wrapMode = wrap }, p[0]);
+            Kit.Clips(model, float.Parse(p[1], CultureInfo.InvariantCulture), p[0] == "Idle" || p[0] == "Run" ? WrapMode.Loop : WrapMode.Once, p[0]);
         }
         var pet = go.AddComponent<Pet>();
-        pet.anim = anim;
+        pet.anim = model.GetComponent<Animation>();
         pet.Model = model;
         pet.Shadow = shadow;
         pet.petInfo = info;
         Prefabs.SetField(pet, "CustomHideObjs", new[] { hat });
         return pet;
-    }
-
-    static GameObject Child(string name, GameObject parent)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
     }
 
     static Pet StartPet(bool inStage, int level = 1)

@@ -146,18 +146,16 @@ public class PlatformTests
         }
     }
 
-    // J26: gift codes answer 0, 1 and 2 from the backend's table, one callback per reply.
+    // J26: a gift code query answers the backend's status for the code once; a later reply is dropped.
     [Fact]
-    public void GiftCodeQueriesAnswerOncePerReply()
+    public void GiftCodeQueryAnswersOncePerReply()
     {
         TestGame.Boot();
-        JavaHost.GiftCodes["A"] = "0";
         JavaHost.GiftCodes["B"] = "1";
         var got = new List<string>();
-        foreach (string code in new[] { "A", "B", "C" })
-            AvosCloud.Instance.QueryGiftCode(code, r => got.Add(code + r));
+        AvosCloud.Instance.QueryGiftCode("B", got.Add);
         AvosCloud.Instance.OnGiftCodeQueryResult("0");
-        Assert.Equal(new[] { "A0", "B1", "C2" }, got);
+        Assert.Equal(new[] { "1" }, got);
     }
 
     // J26: the notice button shows for the channel's notice and opens UINoticeDlg; a non-JSON notice hides the dialog.

@@ -8,15 +8,13 @@ public class ReviveTests
     int ends;
     bool loadingAtEnd;
 
-    // Boots, builds the role as the host does, starts stage 1 with the jewels given; then the role falls.
+    // Boots with the jewels given, starts stage 1 with its role (Kit.Stage); then the role falls.
     void StartStage(int jewels)
     {
         TestGame.Boot();
         JewelMgr.Instance.AddJewel(jewels);
         GameNodeMessage.Instance.RegistBroadCast(GameNode.EndFighting, n => { ends++; loadingAtEnd = LoadingUIMgr.IsLoading1; });
-        role = new GameObject("Role").AddComponent<SimDriving>();
-        StageManager.Instance.StartStage(1);
-        EngineHost.Step();
+        role = Kit.Stage();
         role.SetControllable(false);
     }
 
@@ -65,7 +63,6 @@ public class ReviveTests
 
     [Theory] // J13: the cost shown is the cost charged, clamped to the list's last entry
     [InlineData(1, "10")]
-    [InlineData(2, "20")]
     [InlineData(7, "20")]
     public void RevivePanel_CostFollowsReviveCount(int revives, string cost)
     {

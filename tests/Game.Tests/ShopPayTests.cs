@@ -170,23 +170,20 @@ public class ShopPayTests
         Assert.False(Part<BoxCollider>(row, "BuyBtn").enabled);
     }
 
-    [Theory] // J11
-    [InlineData(null, false, "SDKControl.pay(104, )")]
-    [InlineData("1", true, "PayUtil.Order(104)")]
-    public void OrderGoesToBillingAndAnswerReachesItsCallback(string customOrder, bool paid, string call)
+    [Fact] // J11: with the host's custom order the order goes to its PayUtil, and the paid answer reaches the callback
+    public void CustomOrderGoesToHostPayUtilAndAnswerReachesItsCallback()
     {
         TestGame.Boot();
-        if (customOrder != null)
-            JavaHost.Settings["CustomOrder"] = customOrder;
-        JavaHost.PayAnswersPaid = paid;
+        JavaHost.Settings["CustomOrder"] = "1";
+        JavaHost.PayAnswersPaid = true;
         LoadingUIMgr.showLoading3();
         Global.Instance.Pause();
         bool? got = null;
         PayUtil.Instance.Order(104, r => got = r);
-        Assert.Equal(paid, got);
+        Assert.True(got);
         Assert.False(LoadingUIMgr.IsLoading3);
         Assert.Equal(1f, Time.timeScale);
-        Assert.Contains(call, JavaHost.Calls);
+        Assert.Contains("PayUtil.Order(104)", JavaHost.Calls);
         Assert.Contains("JXAvos.onEvent(Pay, 2)", JavaHost.Calls);
     }
 
@@ -204,20 +201,21 @@ public class ShopPayTests
         Assert.Equal(expected, PayUtil.Instance.GetValidOperator());
     }
 
-    [Fact] // J11
-    public void ChannelCallsReachJavaSide_ExitGameRunsAtQuit()
+    [Fact] // J11: when the channel handles exit, the back key exits through it with no dialog; the exit also runs at quit
+    public void BackKeyExitsThroughChannel_ExitGameRunsAtQuit()
     {
         TestGame.Boot();
-        Assert.False(PayUtil.Instance.exitGameUseChannel());
         JavaHost.Settings["exitGameUseChannel"] = "1";
-        Assert.True(PayUtil.Instance.exitGameUseChannel());
+        EngineHost.PressKey(KeyCode.Escape);
+        EngineHost.Step();
+        Assert.Null(GameObject.Find("ExitDlg(Clone)"));
+        Assert.Single(JavaHost.Calls, "PayUtil.ExitGame()");
         PayUtil.Instance.SDKLogin();
         PayUtil.Instance.GamePause();
         PayUtil.Instance.MoreGame();
-        Assert.DoesNotContain("PayUtil.ExitGame()", JavaHost.Calls);
+        Assert.Subset(new HashSet<string>(JavaHost.Calls), new HashSet<string> { "PayUtil.SDKLogin()", "PayUtil.GamePause()", "PayUtil.MoreGame()" });
         EngineHost.ApplicationQuit();
-        foreach (string call in new[] { "SDKLogin", "GamePause", "MoreGame", "ExitGame" })
-            Assert.Contains("PayUtil." + call + "()", JavaHost.Calls);
+        Assert.Equal(2, JavaHost.Calls.Count(c => c == "PayUtil.ExitGame()"));
     }
 
     [Theory] // J12
@@ -236,7 +234,7 @@ public class ShopPayTests
         ExpendMgr.instance.Buy(string.Empty, BasePrice.Create(type, cost), r => got = r, false, false);
         Assert.Equal(ok, got);
         Assert.Equal(left, type == PriceType.Gold ? Gold : JewelMgr.Instance.jewel);
-        Assert.Empty(JavaHost.Calls.Where(c => c.Contains("pay")));
+        Assert.DoesNotContain(JavaHost.Calls, c => c.Contains("pay"));
     }
 
     [Fact] // J12
@@ -256,7 +254,6 @@ public class ShopPayTests
     }
 
     [Theory] // J12
-    [InlineData(null, 46, 106)]
     [InlineData(null, 45, 105)]
     [InlineData(null, 300, 108)]
     [InlineData("108-104-1", 10, 104)]

@@ -37,9 +37,8 @@ public class BuyTip : MonoBehaviour {
             price = BasePrice.Create(PriceType.Money, 11);
         icon.spriteName = roleData.picName + "_1";
         string unit = (price.priceType == PriceType.Gold) ? Localization.Get("Result_Lab_Gold") : ((price.priceType == PriceType.Jewel) ? Localization.Get("Result_Lab_Jewel") : Localization.Get("YUAN"));
-        // The shown cash comes from the IAP item keyed by price.val, so val must match an IAP
-        // entry.
-        string cash = IAPMgr.instance.getItem(price.val).price.ToString();
+        // A money price shows the IAP item keyed by price.val; gold and jewel show price.val itself.
+        string cash = (price.priceType == PriceType.Money) ? IAPMgr.instance.getItem(price.val).price.ToString() : price.val.ToString();
         label.text = string.Format(Localization.Get("Buy_Tip"), roleData.roleName, cash, unit);
 
         int fontType = AndroidUtil.Instance.GetBtnFont();

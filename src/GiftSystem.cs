@@ -188,7 +188,7 @@ public class GiftSystem : ISubModule, IOneByOne, IPurge, IUpdate{
     /// <param name="onFinish">On finish.</param>
     public void ShowFreePackDlg(List<BaseItem> items, Action onFinish=null, PackItem packItem = null)
     {
-        if(items == null && onFinish!=null)onFinish();
+        if(items == null){ if(onFinish!=null)onFinish(); return; }
         UINewDlg dlg = null;
         UIDlgMount.ShowDlg(UIDlgId.FreePackDlg, Params.Factory.Create(onFinish), out dlg);
 		if(dlg != null){
@@ -203,7 +203,7 @@ public class GiftSystem : ISubModule, IOneByOne, IPurge, IUpdate{
     /// <param name="onFinish">On finish.</param>
     public void ShowRolePackDlg(List<BaseItem> items, Action onFinish=null, PackItem packItem = null)
     {
-        if(items == null && onFinish!=null)onFinish();
+        if(items == null){ if(onFinish!=null)onFinish(); return; }
         UINewDlg dlg = null;
         UIDlgMount.ShowDlg(UIDlgId.RolePackDlg, Params.Factory.Create(onFinish), out dlg);
 		if(dlg != null){
@@ -218,7 +218,7 @@ public class GiftSystem : ISubModule, IOneByOne, IPurge, IUpdate{
     /// <param name="onFinish">On finish.</param>
     public void ShowPetPackDlg(List<BaseItem> items, Action onFinish=null, PackItem packItem = null)
     {
-        if(items == null && onFinish!=null)onFinish();
+        if(items == null){ if(onFinish!=null)onFinish(); return; }
         UINewDlg dlg = null;
         UIDlgMount.ShowDlg(UIDlgId.PetPackDlg, Params.Factory.Create(onFinish), out dlg);
         if(dlg != null){
@@ -233,7 +233,7 @@ public class GiftSystem : ISubModule, IOneByOne, IPurge, IUpdate{
     /// <param name="onFinish">On finish.</param>
     public void ShowTimePackDlg(List<BaseItem> items, Action onFinish=null, PackItem packItem = null)
     {
-        if(items == null && onFinish!=null)onFinish();
+        if(items == null){ if(onFinish!=null)onFinish(); return; }
         UINewDlg dlg = null;
         UIDlgMount.ShowDlg(UIDlgId.TimePackDlg, Params.Factory.Create(onFinish), out dlg);
 		if(dlg != null){

@@ -75,8 +75,7 @@ public class PackRandom : IPackItem
 
     /// <summary>
     /// Same draw, but only over packs CheckNormal rates 0 (not owned, not bought). If none qualify,
-    /// the list is empty and the last-element read throws, so callers need at least one buyable
-    /// pack.
+    /// there is nothing to draw from and the result is null.
     /// </summary>
     public PackItem GetRealPack(NSGiftSystem.PackChecker checker)
     {
@@ -91,6 +90,8 @@ public class PackRandom : IPackItem
                 list.Add(Tuple.Create(pack, s));
             }
         }
+        if (list.Count == 0)
+            return null;
         int maxRange = list [list.Count - 1].mVal2;
         var val = UnityEngine.Random.Range(0, maxRange);
         PackItem copy = null;

@@ -108,6 +108,8 @@ public class PackToXml
         psacks.AddAttribute(PackTags.PackItemLine, packCha.line ? "1" : "0");
         psacks.AddAttribute(PackTags.PackItemSalePrice, packCha.salePrice);
         psacks.AddAttribute(PackTags.PackItemDueTime, packCha.dueTime.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
+        psacks.AddAttribute(PackTags.PackItemIgnoreDueTime, packCha.ignoreDueTime ? "true" : "false");
+        psacks.AddAttribute(PackTags.PackItemBtnLabel, packCha.btnLabel);
         if (packCha.items != null)
         {
             for (int i = 0; i < packCha.items.Length; i++)

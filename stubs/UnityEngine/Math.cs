@@ -176,7 +176,14 @@ namespace UnityEngine
         }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t) { return Lerp(a, b, t); }
+        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
+        {
+            // Turns a's direction toward b's by t of the angle between them; the length goes linearly.
+            t = Mathf.Clamp01(t);
+            if (a.sqrMagnitude < 1E-10f || b.sqrMagnitude < 1E-10f) return Lerp(a, b, t);
+            Quaternion turn = Quaternion.Slerp(Quaternion.identity, Quaternion.FromToRotation(a, b), t);
+            return turn * a.normalized * (a.magnitude + (b.magnitude - a.magnitude) * t);
+        }
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
             Vector3 d = target - current;

@@ -7,7 +7,7 @@ public class AmbientTests
 {
     static Material Mat(string name) { return new Material(Shader.Find(name)); }
 
-    // J22: butterfly One flies to its point and back, turning; Three only gets materials.
+    // J22: butterfly One flies to its point in an arc and back, turning; Three only gets materials.
     [Fact]
     public void ButterflyFlies()
     {
@@ -23,9 +23,11 @@ public class AmbientTests
         EngineHost.Step();
         Assert.False(marker.enabled || box.enabled);
         Assert.True(mats.Contains(skin.material) && mats.Contains(skin3.material));
-        EngineHost.Run(0.5f);
+        EngineHost.Run(0.24f);
+        Assert.True(fly.transform.position.y > 1);
+        EngineHost.Run(0.24f);
         Assert.True(Vector3.Distance(fly.transform.position, target.transform.position) < 0.5f && Mathf.Abs(fly.transform.eulerAngles.y - 180) < 1);
-        EngineHost.Run(0.55f);
+        EngineHost.Run(0.5f);
         Assert.True(fly.transform.position.magnitude < 2 && Quaternion.Angle(fly.transform.rotation, Quaternion.identity) < 1);
         Assert.Equal(Vector3.zero, still.transform.position);
     }

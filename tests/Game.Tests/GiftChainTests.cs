@@ -64,6 +64,23 @@ public class GiftChainTests
         Assert.True(car.PosZ > 0);
     }
 
+    // J3: a random pack whose packs are all owned or bought draws nothing; the chain ends and the stage goes on.
+    [Fact]
+    public void StartFightingChainGoesOnWhenRandomPackIsUsedUp()
+    {
+        Boot(false);
+        PlayerData.SetBool("StagePassed_1", true);
+        PackNode.Elem elem = Channel.GetPackNode(GameNode.StartFighting).packList[0];
+        elem.type = PackNode.Type.Random;
+        elem.packId = 101;
+        Channel.GetRandomPack(101).mRealPacks = new List<Int_Int> { new Int_Int(1, 50), new Int_Int(3, 50) };
+        GiftSystem.Instance.RecordGift(Channel.GetPackItem(1));
+        CommonFunctions.DispatchAward(BaseItem.Create(ItemType.RoleData, 2, 1));
+        SimDriving car = Kit.Stage();
+        Assert.Null(Shown<BelteLor_NodePackdlg>());
+        Assert.True(car.PosZ > 0);
+    }
+
     // J3: a pack shows, then is skipped once its role or pet is owned, and the training-end pack shows only once.
     [Theory]
     [InlineData(GameNode.EndFighting, "SubPackRole", ItemType.RoleData)]
@@ -202,12 +219,16 @@ public class GiftChainTests
         Assert.False(dlg.gameObject.activeSelf);
     }
 
-    // J6: the free pack shown alone shows its items; confirm gives them, records the pack and finishes.
+    // J6: the free pack shown alone shows its items; confirm gives them, records the pack and finishes. With no items it only finishes.
     [Fact]
     public void FreePackConfirmGivesItemsAndRecords()
     {
         Boot(false);
         PackItem pack = Channel.GetPackItem(1);
+        int calls = 0;
+        GiftSystem.Instance.ShowFreePackDlg(null, () => calls++, pack);
+        Assert.Equal(1, calls);
+        Assert.Null(Shown<Beltelor_SubPackFree>());
         bool finished = false;
         GiftSystem.Instance.ShowFreePackDlg(new List<BaseItem>(pack.items), () => finished = true, pack);
         var free = Shown<Beltelor_SubPackFree>();
@@ -221,15 +242,21 @@ public class GiftChainTests
         Assert.Equal(2000, PropManager.Instance.GetPropNum(PropManager.GOLD));
     }
 
-    // J7: the main menu's time pack counts down its days.
+    // J7: the main menu's time pack counts down its days; prop 2002 in it shows the explanation, and it closes.
     [Fact]
     public void TimePackShowsDaysLeft()
     {
         Boot(false);
+        Channel.GetPackItem(5).items[2] = BaseItem.Create(ItemType.Prop, 2002, 3);
         Click(MainUI(), "timeGiftBtn");
         EngineHost.Step();
         int days = (Channel.GetPackItem(5).dueTime - DateTime.Now).Days;
-        Assert.Equal("剩余" + days + "天", Label(Shown<Beltelor_SubPackTime>(), "Timelabel"));
+        var time = Shown<Beltelor_SubPackTime>();
+        Assert.Equal("剩余" + days + "天", Label(time, "Timelabel"));
+        Assert.True(time.transform.Find("Explain").gameObject.activeSelf);
+        Click(time, "CloseBtn");
+        EngineHost.Step();
+        Assert.False(time.gameObject.activeSelf);
     }
 
     // J7: within a day the countdown reads hh:mm:ss; a pack that keeps its due time hides it.

@@ -76,7 +76,7 @@ public class GiftPackTests
         Assert.Equal(9, p[1].price.val);
 
         PackChannel again = Reparse(gift.ToString()).GetChannelConfig("Default");
-        Func<PackItem, string> pack = x => $"{x.id} {x.type} {x.repeat} {x.line} {x.dueTime:s} {x.price?.val} {x.items.Length}";
+        Func<PackItem, string> pack = x => $"{x.id} {x.type} {x.repeat} {x.line} {x.dueTime:s} {x.ignoreDueTime} {x.btnLabel} {x.price?.val} {x.items.Length}";
         Assert.Equal(p.Select(pack), again.pack.Select(pack));
         Assert.Equal(new[] { "1:30", "3:70" }, again.randomPacks[0].mRealPacks.Select(r => r.i1 + ":" + r.i2));
         Func<PackNode, string> node = n => n.node + " " + n.rate + " " + n.popupTimes + " "

@@ -210,27 +210,30 @@ public class ReviveTests
         return tip;
     }
 
-    [Fact] // J15
-    public void BuyTip_BuyMakesRoleOwnedCurrentAndShowsAvatarAtHome()
+    [Theory] // J15: a role priced in money, and one in jewels
+    [InlineData(1, "解锁阿宝只需6元")]
+    [InlineData(3, "解锁灯灯只需400钻石")]
+    public void BuyTip_BuyMakesRoleOwnedCurrentAndShowsAvatarAtHome(int roleIndex, string text)
     {
         TestGame.Boot();
         JavaHost.PayAnswersPaid = true;
+        JewelMgr.Instance.AddJewel(400);
         Transform junct = HomeMgr.Instance.curGo.roleJunct;
         junct.position = new Vector3(1, 2, 3);
         var results = new List<bool>();
-        GameObject tip = ShowBuyTip(1, results);
-        Assert.Equal("解锁阿宝只需6元", Text(tip, "Panel/Label"));
+        GameObject tip = ShowBuyTip(roleIndex, results);
+        Assert.Equal(text, Text(tip, "Panel/Label"));
         Assert.Equal("购买", Text(tip, "Panel/BuyBtn/Label"));
-        Assert.Equal("Role_1_1", Find(tip, "Panel/Icon").GetComponent<UISprite>().spriteName);
+        Assert.Equal("Role_" + roleIndex + "_1", Find(tip, "Panel/Icon").GetComponent<UISprite>().spriteName);
         Click(tip, "Panel/BuyBtn");
         EngineHost.Step();
         Assert.Empty(results);
         EngineHost.Run(1.1f);
         Assert.Equal(new[] { true }, results);
         Assert.False(tip.activeSelf);
-        Assert.True(RoleManager.Instance.IsAvatarPurchased(1));
-        Assert.Equal(1u, CurPlayerData.Instance.selectedUid);
-        Assert.Equal(1u, CurPlayerData.Instance.curRoleUid);
+        Assert.True(RoleManager.Instance.IsAvatarPurchased((uint)roleIndex));
+        Assert.Equal((uint)roleIndex, CurPlayerData.Instance.selectedUid);
+        Assert.Equal((uint)roleIndex, CurPlayerData.Instance.curRoleUid);
         Avatar avatar = CurPlayerData.Instance.avatar;
         Assert.True(avatar.gameObject.activeSelf);
         Assert.Same(junct, avatar.transform.parent);

@@ -46,12 +46,12 @@ public class BelteLor_ExitDlg : MonoBehaviour {
         Global.Instance.Resume();
     }
     /// <summary>
-    /// The callback runs only after the dialog is destroyed and the game resumed.
+    /// The callback, if any, runs only after the dialog is destroyed and the game resumed.
     /// </summary>
     public void handleOnOk()
     {
         Hide();
-        cb();
+        if (cb != null) cb();
     }
 
     public void handleOnCancle()

@@ -44,7 +44,7 @@ public class BelteLor_PackItem : MonoBehaviour {
 			case ItemType.Pet:
 				PetInfo petInfo = PetManager.Instance.GetPetInfoIgnoreOwn(itemInfo.id,1);
 				icon.spriteName = petInfo.IconName;
-				pop.MakePixelPerfect();
+				icon.MakePixelPerfect();
 				break;
 		}
 		num.text = "x" + itemInfo.num;

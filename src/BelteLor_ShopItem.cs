@@ -71,7 +71,7 @@ public class BelteLor_ShopItem : MonoBehaviour {
 
         buyBtn.GetComponent<BoxCollider>().enabled = buyEnable;
 		// Item ids 3005 to 3009 inclusive get the jewel background.
-		if(mParam.item.id >= 3005 && mParam.item.id <= 3009 ){
+		if(propBg != null && mParam.item.id >= 3005 && mParam.item.id <= 3009 ){
 			propBg.spriteName = "Jewel_Bg";
 		}
 
@@ -109,11 +109,13 @@ public class BelteLor_ShopItem : MonoBehaviour {
 			//设置单位图片
 			else if (mParam.price.priceType == PriceType.Gold)
 			{
+				priceIcon.enabled = true;
 				priceIcon.spriteName = "CoinIcon";
 				price.transform.localPosition = Vector3.right * 20;
 			}
 			else
 			{
+				priceIcon.enabled = true;
 				priceIcon.spriteName = "CoinIcon";
 				price.transform.localPosition = Vector3.right * 20;
 			}

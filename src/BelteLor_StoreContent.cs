@@ -105,9 +105,10 @@ public class BelteLor_StoreContent : MonoBehaviour {
 	}
 
 	public void UpBtnHander(){
-		// Each press moves 30 units, capped at ContentHeight going up and at 0 going down.
+		// Each press moves 30 units, capped at ContentHeight (0 when the rows fit) going up and at
+		// 0 going down.
 		Vector3 targetPos = scrollView.transform.localPosition + Vector3.up * 30;
-		if(targetPos.y >= ContentHeight )	targetPos.y = ContentHeight;
+		if(targetPos.y >= ContentHeight )	targetPos.y = Mathf.Max(ContentHeight, 0);
 		
 		SpringPanel.Begin(scrollView.gameObject,targetPos ,10);
 	}

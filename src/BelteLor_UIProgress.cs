@@ -10,10 +10,11 @@ public class BelteLor_UIProgress : MonoBehaviour {
 			_progressValue = value;
 			for( int i = 0 ; i < progressArr.Length ; ++i){
 				// Lit segments = Math.Round(value * count). 0.5 with 5 segments gives Round(2.5) =
-				// 2 under banker's rounding. Segments are only switched on, never off.
+				// 2 under banker's rounding. Segments past that are switched off.
 				if( i < System.Math.Round( _progressValue * progressArr.Length ) ){
 					progressArr[i].gameObject.SetActive(true);
 				}
+				else progressArr[i].gameObject.SetActive(false);
 			}
 		}
 	}

@@ -91,8 +91,8 @@ public class Beltelor_SubPackTime : BelteLor_SubPack
         {
             items[i].gameObject.SetActive(true);
             items[i].OnShow(mPack.items[i], i == 0);
-            // A pack holding item id 2002 turns on the explanation label and sprite. Nothing here
-            // hides them for later packs.
+            // A pack holding item id 2002 turns on the explanation label and sprite; a pack
+            // without it hides the label.
             if (mPack.items[i].id == 2002)
             {
                 hasPropItem = true;
@@ -104,6 +104,7 @@ public class Beltelor_SubPackTime : BelteLor_SubPack
             explainSprite.spriteName = "PropPackExplain";
             explainSprite.MakePixelPerfect();
         }
+        else explainLabel.gameObject.SetActive(false);
     }
 
     /// <summary>

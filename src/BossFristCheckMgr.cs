@@ -22,7 +22,7 @@ public class BossFristCheckMgr : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new BossFristCheckMgr();
+                _instance = FindObjectOfType<BossFristCheckMgr>();
             }
             return _instance;
         }
@@ -119,6 +119,7 @@ public class BossFristCheckMgr : MonoBehaviour
         dengdeng.gameObject.SetActive(true);
         BOSSStartShow.gameObject.SetActive(false);
         IsBossFristShow = false;
+        CameraFollowCar.Instance.EnterNormalFollowMode();
         if (SimDriving.Instance)
         {
             SimDriving.Instance.SetControllable(true);

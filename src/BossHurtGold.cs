@@ -39,9 +39,11 @@ public class BossHurtGold : MonoBehaviour
         pos2 = Vector3.MoveTowards(pos2, pos, Time.deltaTime*speed);
         transform.position = pos2;
 
-        // Arriving within 0.1 units grants 10 gold once and removes the coin.
-        if ((pos2 - pos).magnitude < 0.1f)
+        // Arriving within 0.1 units grants 10 gold once and removes the coin; isjinbi keeps later
+        // fixed steps before the deferred Destroy from granting it again.
+        if (!isjinbi && (pos2 - pos).magnitude < 0.1f)
         {
+            isjinbi = true;
             SceneManager.Instance.AddGoldCoinWithEvent(10);
             SoundMgr.Instance.playEffect(jinbiAudio);
             GameObject.Destroy(gameObject);

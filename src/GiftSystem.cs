@@ -90,8 +90,10 @@ public class GiftSystem : ISubModule, IOneByOne, IPurge, IUpdate{
 	}
 	
 	void IPurge.PrePurge(){
-		// Unsubscribes before dropping the singleton, so this instance gets no more reload events.
+		// Unsubscribes before dropping the singleton, so this instance gets no more reload events
+		// and, disabled, no more game nodes.
 		DynamicResources.OnFinish -= handleOnDynamicUpdateFinish;
+		Enable = false;
 		s_instance = null;
 	}
 	
@@ -471,11 +473,11 @@ public class GiftSystem : ISubModule, IOneByOne, IPurge, IUpdate{
 
     private void Clear()
     {
-        // The fields are written directly; Enable becomes true again only when the reload in
-        // LoadConfig succeeds.
+        // Disabling removes the node callbacks; Enable becomes true again, registering them once,
+        // only when the reload in LoadConfig succeeds.
         this.mPackConfig = null;
         this.mRecord = null;
-        this.mEnable = false;
+        this.Enable = false;
     }
     
     

@@ -17,7 +17,7 @@ public class HatManager : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new HatManager();
+                _instance = FindObjectOfType<HatManager>();
             }
             return _instance;
         }

@@ -64,7 +64,7 @@ public class Lantern : MonoBehaviour {
     void OnDrawGizmos()
     {
         var tarPos = lanternObj.transform.position;
-        tarPos.y += lanternHeight;
+        tarPos.y = lanternHeight;
         Gizmos.color = Color.red;
         Gizmos.DrawWireSphere(tarPos, 2);
     }

@@ -41,7 +41,7 @@ public class PackRandom : IPackItem
 
     /// <summary>
     /// Builds cumulative weights and draws once. For example, weights 30 and 70 give bounds 30 and
-    /// 100. Range(0,100) yields 0..99, and values 0..30 pick the first pack. An empty mRealPacks
+    /// 100. Range(0,100) yields 0..99, and values 0..29 pick the first pack. An empty mRealPacks
     /// makes the last-element read throw. An ID missing from the channel yields a null entry.
     /// </summary>
     public PackItem GetPackItem()
@@ -59,7 +59,7 @@ public class PackRandom : IPackItem
         PackItem copy = null;
         for (int i = 0; i < list.Count; i++)
         {
-            if (val <= list [i].mVal2)
+            if (val < list [i].mVal2)
             {
                 copy = list [i].mVal1;
                 break;
@@ -97,7 +97,7 @@ public class PackRandom : IPackItem
         PackItem copy = null;
         for (int i = 0; i < list.Count; i++)
         {
-            if (val <= list [i].mVal2)
+            if (val < list [i].mVal2)
             {
                 copy = list [i].mVal1;
                 break;

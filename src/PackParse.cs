@@ -10,7 +10,7 @@ public class PackParse
     public static PackConfig Parse(SecurityElement xml)
     {
 
-        // The root's children must each be a channel element.
+        // Root children that are not channel elements are skipped.
         if (xml == null)
             return null;
         var packConfig = new PackConfig();
@@ -19,7 +19,8 @@ public class PackParse
         {
             var packChannel = ParseChannel(node);
             // Channel ids must be unique, since Dictionary.Add throws on a repeat.
-            packConfig.channels.Add(packChannel.channel, packChannel);
+            if (packChannel != null)
+                packConfig.channels.Add(packChannel.channel, packChannel);
         }
         return packConfig;
     }
@@ -199,7 +200,7 @@ public class PackParse
         }
 
         // 容错
-        item.items = new BaseItem[packXml.Children.Count];
+        item.items = new BaseItem[packXml.Children == null ? 0 : packXml.Children.Count];
 
         string label = packXml.Attribute(PackTags.PackItemBtnLabel);
 
@@ -209,7 +210,7 @@ public class PackParse
             item.btnLabel = label;
 
         int index = 0;
-        foreach (SecurityElement itemXml in packXml.Children)
+        foreach (SecurityElement itemXml in packXml.Children ?? new System.Collections.ArrayList())
         {
             var baseItem = ParseBaseItem(itemXml);
             if(baseItem != null)

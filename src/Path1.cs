@@ -13,7 +13,7 @@ public class Path1 : MonoBehaviour
     static Path1 _instance;
     public GameObject go_zhadan;
     /// <summary>
-    /// Awake overwrites _instance, so Instance returns the scene component once it has awoken.
+    /// Awake sets _instance; before that Instance looks the scene component up (null without one).
     /// </summary>
     public static Path1 Instance
     {
@@ -21,7 +21,7 @@ public class Path1 : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new Path1();
+                _instance = FindObjectOfType<Path1>();
             }
             return _instance;
         }
@@ -102,8 +102,8 @@ public class Path1 : MonoBehaviour
 
     IEnumerator OnZhadanPao()
     {
-        args.Clear();
         yield return new WaitForSeconds(0.5f);
+        args.Clear();
 
         args.Add("path", paths2);
         args.Add("easeType", iTween.EaseType.linear);

@@ -40,9 +40,8 @@ public class UIBtnShare : MonoBehaviour
                 // Defaults of -1 and 0 make a first share count as a new day with no shares yet.
                 int day = PlayerData.GetInt("SaveDay", -1);
                 int count = 0;
-                // Only the day of the month is stored, so the same date in another month still
-                // counts as today.
-                if (day == DateTime.Now.Day)//是否是一天分享
+                // The day is stored as a day number, so the same date in another month is a new day.
+                if (day == DateTime.Now.Ticks / TimeSpan.TicksPerDay)//是否是一天分享
                 {
                     count = PlayerData.GetInt("ShareCount", 0);
                 }
@@ -64,7 +63,7 @@ public class UIBtnShare : MonoBehaviour
                 if (item != null)
                 {
                     // Day and count are saved only when a reward is given.
-                    day = DateTime.Now.Day;
+                    day = (int)(DateTime.Now.Ticks / TimeSpan.TicksPerDay);
                     count++;
                     PlayerData.SetInt("SaveDay", day);//分享次数保存天数
                     PlayerData.SetInt("ShareCount", count);//分享次数

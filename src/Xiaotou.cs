@@ -13,7 +13,7 @@ public class Xiaotou : MonoBehaviour {
     private GameObject jiangbei;
     private float transTimer = 15;
 	/// <summary>
-	/// Awake overwrites _instance, so Instance returns the scene component once it has awoken.
+	/// Awake sets _instance; before that Instance looks the scene component up (null without one).
 	/// </summary>
 	public static Xiaotou Instance
 	{
@@ -21,7 +21,7 @@ public class Xiaotou : MonoBehaviour {
 		{
 			if (_instance == null)
 			{
-				_instance = new Xiaotou();
+				_instance = FindObjectOfType<Xiaotou>();
 			}
 			return _instance;
 		}

@@ -232,7 +232,7 @@ public class AmbientTests
         Assert.True(bg.activeSelf && eff.activeSelf);
     }
 
-    // J24: segments lit by rounding (half to even), never switched off.
+    // J24: segments lit by rounding (half to even); a lower value switches the rest off.
     [Fact]
     public void ProgressSegments()
     {
@@ -241,7 +241,7 @@ public class AmbientTests
         foreach (UISprite s in segs) s.gameObject.SetActive(false);
         var bar = Kit.Make<BelteLor_UIProgress>("Progress", "progressArr", segs);
         int[] lit = new[] { 0.5f, 0.7f, 0.1f, 1f }.Select(v => { bar.progressValue = v; return segs.Count(s => s.gameObject.activeSelf); }).ToArray();
-        Assert.Equal(new[] { 2, 4, 4, 5 }, lit);
+        Assert.Equal(new[] { 2, 4, 0, 5 }, lit);
     }
 
     // J24: smoke once an active object reaches y 0; disable hides it, enable rearms.

@@ -219,16 +219,18 @@ public class GiftChainTests
         Assert.False(dlg.gameObject.activeSelf);
     }
 
-    // J6: the free pack shown alone shows its items; confirm gives them, records the pack and finishes. With no items it only finishes.
+    // J6: the free pack shown alone shows its items; confirm gives them, records the pack and finishes. With no items each pack dialog only finishes.
     [Fact]
     public void FreePackConfirmGivesItemsAndRecords()
     {
         Boot(false);
         PackItem pack = Channel.GetPackItem(1);
         int calls = 0;
-        GiftSystem.Instance.ShowFreePackDlg(null, () => calls++, pack);
-        Assert.Equal(1, calls);
-        Assert.Null(Shown<Beltelor_SubPackFree>());
+        GiftSystem gift = GiftSystem.Instance;
+        foreach (var show in new Action<List<BaseItem>, Action, PackItem>[] { gift.ShowFreePackDlg, gift.ShowRolePackDlg, gift.ShowPetPackDlg, gift.ShowTimePackDlg })
+            show(null, () => calls++, pack);
+        Assert.Equal(4, calls);
+        Assert.Null(Shown<BelteLor_SubPack>());
         bool finished = false;
         GiftSystem.Instance.ShowFreePackDlg(new List<BaseItem>(pack.items), () => finished = true, pack);
         var free = Shown<Beltelor_SubPackFree>();

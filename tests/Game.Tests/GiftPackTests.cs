@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using NSGiftSystem;
 using UnityEngine;
@@ -112,6 +113,24 @@ public class GiftPackTests
         Assert.True(GiftSystem.Instance.HasRecord(ch.GetPackItem(4)));
         Assert.True(GiftSystem.Instance.HasRecord(ch.GetPackItem(3)));
         Assert.False(GiftSystem.Instance.HasRecord(ch.GetPackItem(1)));
+    }
+
+    // J2: a finished resource update reloads the packs with the nodes registered once; a purged system handles none.
+    [Fact]
+    public void J2_ReloadRegistersNodesOnce_PurgeDropsThem()
+    {
+        TestGame.Boot();
+        GiftSystem gift = GiftSystem.Instance;
+        var shown = new List<int>();
+        gift.ShowUI = (packs, done) => shown.Add(packs.Count);
+        ((Action<bool>)typeof(DynamicResources).GetField("OnFinish", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))(true);
+        EngineHost.Step();
+        Assert.True(gift.Enable);
+        GameNodeMessage.Instance.BroadCast(GameNode.EnterShop);
+        Assert.Single(shown);
+        ((IPurge)gift).PrePurge();
+        GameNodeMessage.Instance.BroadCast(GameNode.EnterShop);
+        Assert.Single(shown);
     }
 
     // J2: the pay SDKs without packs, and a packs file that does not read, leave the system off; nodes just finish.

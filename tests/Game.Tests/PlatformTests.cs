@@ -349,6 +349,7 @@ public class PlatformTests
     }
 
     // J29: the back key opens the exit dialog (paused); cancel resumes and closes; OK resumes and quits through PayUtil.
+    // Opened without a callback, OK only closes it.
     [Fact]
     public void BackKeyExitDialogCancelResumesOkQuits()
     {
@@ -369,6 +370,12 @@ public class PlatformTests
         Assert.True(dlg == null);
         Assert.Equal(1f, Time.timeScale);
         Assert.Contains("PayUtil.ExitGame()", JavaHost.Calls);
+        EngineHost.Step();
+        UIDlgMount.ShowDlg(UIDlgId.ExitDlg, null);
+        dlg = GameObject.Find("ExitDlg(Clone)");
+        dlg.GetComponent<BelteLor_ExitDlg>().handleOnOk();
+        EngineHost.Step();
+        Assert.True(dlg == null);
     }
 
     // J29: EndlessResult shows the player's name and last rank; SetRank replaces it.

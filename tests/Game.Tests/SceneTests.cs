@@ -123,6 +123,12 @@ public class SceneTests
         Assert.Equal((10, gold + 10), (SceneManager.Instance.stageGold, PropManager.Instance.GetPropNum(1)));
         EngineHost.Run(9.1f);
         Assert.True(stuck == null && SceneManager.Instance.stageGold == 10);
+        // A slow frame runs two fixed steps before the coin is gone.
+        var slow = Kit.Make<BossHurtGold>("Slow");
+        slow.transform.position = SimDriving.Position;
+        slow.SendMessage("FixedUpdate");
+        slow.SendMessage("FixedUpdate");
+        Assert.Equal(20, SceneManager.Instance.stageGold);
     }
 
     // J20: the light shows in caves and on road 100002, not during the entrance.

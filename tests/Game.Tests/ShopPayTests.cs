@@ -88,7 +88,7 @@ public class ShopPayTests
         Assert.Equal(Vector2.zero, view.GetComponent<UIPanel>().clipOffset);
     }
 
-    [Fact] // J10
+    [Fact] // J10; a row with no background shows all the same
     public void RowShowsMoneyGoldJewelOrBoughtPrice_JewelBackground()
     {
         TestGame.Boot();
@@ -119,6 +119,10 @@ public class ShopPayTests
             Assert.False(Part<UISprite>(money, "PriceIcon").enabled);
             Assert.Equal("Jewel_Bg", Part<UISprite>(money, "Bg").spriteName);
         }
+        BelteLor_ShopItem noBg = Row("20钻石");
+        Prefabs.SetField(noBg, "propBg", null);
+        noBg.OnEnable();
+        Assert.Equal("¥2", Part<UILabel>(noBg, "Price").text);
         Assert.Equal(Color.red, Part<UILabel>(Row("80000金币"), "Desc").color);
     }
 

@@ -94,6 +94,8 @@ public class BelteLor_ShopItem : MonoBehaviour {
 			buyBtn.gameObject.GetComponent<UISprite>().color = new Color32(183, 163, 123, 255);
 			buyBtn.gameObject.GetComponent<UISprite>().spriteName = "Btn_buy_gray";
 		}else{
+			// A priced row shows its icon; the money branch below hides it again.
+			priceIcon.enabled = true;
 
 			// Money prices show the IAP config price looked up by val. Other price types show val
 			// itself.
@@ -109,13 +111,11 @@ public class BelteLor_ShopItem : MonoBehaviour {
 			//设置单位图片
 			else if (mParam.price.priceType == PriceType.Gold)
 			{
-				priceIcon.enabled = true;
 				priceIcon.spriteName = "CoinIcon";
 				price.transform.localPosition = Vector3.right * 20;
 			}
 			else
 			{
-				priceIcon.enabled = true;
 				priceIcon.spriteName = "CoinIcon";
 				price.transform.localPosition = Vector3.right * 20;
 			}

@@ -7,7 +7,7 @@ public class AmbientTests
 {
     static Material Mat(string name) { return new Material(Shader.Find(name)); }
 
-    // J22: butterfly One flies to its point in an arc and back, turning; Three only gets materials.
+    // Butterfly One flies to its point in an arc and back, turning; Three only gets materials.
     [Fact]
     public void ButterflyFlies()
     {
@@ -32,7 +32,7 @@ public class AmbientTests
         Assert.Equal(Vector3.zero, still.transform.position);
     }
 
-    // J22: fish and worms pick clips, move only swimming/walking, turn at their bounds.
+    // Fish and worms pick clips, move only swimming/walking, turn at their bounds.
     [Fact]
     public void FishAndWorm()
     {
@@ -57,7 +57,7 @@ public class AmbientTests
         Assert.InRange(wormFar, 19.8f, 20.3f);
     }
 
-    // J22: the lantern rises near the role, idles at the top, rises again later.
+    // The lantern rises near the role, idles at the top, rises again later.
     [Fact]
     public void LanternRises()
     {
@@ -80,7 +80,7 @@ public class AmbientTests
         }
     }
 
-    // J22: lotus and eraser answer only the driver (smoke at the eraser); traps at half speed.
+    // Lotus and eraser answer only the driver (smoke at the eraser); traps at half speed.
     [Fact]
     public void LotusEraserTraps()
     {
@@ -105,7 +105,7 @@ public class AmbientTests
         Assert.Equal(0.5f, trap["Take 001"].speed);
     }
 
-    // J22: while paused the clip runs on real time, by its wrap mode.
+    // While paused the clip runs on real time, by its wrap mode.
     [Theory]
     [InlineData(WrapMode.Loop, 0.28f, true)]
     [InlineData(WrapMode.PingPong, 0.72f, true)]
@@ -123,7 +123,7 @@ public class AmbientTests
         Assert.Equal(playing, anim.IsPlaying("Show"));
     }
 
-    // J22: trans at 15 s then every 10 s; the show; the hand's pick-ups hidden later.
+    // Trans at 15 s then every 10 s; the show; the hand's pick-ups hidden later.
     [Fact]
     public void XiaotouThief()
     {
@@ -162,7 +162,7 @@ public class AmbientTests
         return zs.Select(z => new GameObject("Point") { transform = { position = new Vector3(0, 0, z) } }.transform).ToArray();
     }
 
-    // J22: the bomb follows path 1, "kan", then path 2 with "pao", then hides.
+    // The bomb follows path 1, "kan", then path 2 with "pao", then hides.
     [Fact]
     public void Path1Bomb()
     {
@@ -183,7 +183,7 @@ public class AmbientTests
         Assert.False(bomb.activeSelf);
     }
 
-    // J22: role 3 gets the hat material, others the hat object; hidden on enable/disable.
+    // Role 3 gets the hat material, others the hat object; hidden on enable/disable.
     [Theory]
     [InlineData(3)]
     [InlineData(1)]
@@ -203,7 +203,7 @@ public class AmbientTests
         Assert.Equal((swap ? plain : null, swap), (skin.material, hat.activeSelf));
     }
 
-    // J24: the finger shows 0.5 s after each enable; the circle hides after 3 s.
+    // The finger shows 0.5 s after each enable; the circle hides after 3 s.
     [Fact]
     public void SkillHints()
     {
@@ -232,7 +232,7 @@ public class AmbientTests
         Assert.True(bg.activeSelf && eff.activeSelf);
     }
 
-    // J24: segments lit by rounding (half to even); a lower value switches the rest off.
+    // Segments lit by rounding (half to even); a lower value switches the rest off.
     [Fact]
     public void ProgressSegments()
     {
@@ -244,7 +244,7 @@ public class AmbientTests
         Assert.Equal(new[] { 2, 4, 0, 5 }, lit);
     }
 
-    // J24: smoke once an active object reaches y 0; disable hides it, enable rearms.
+    // Smoke once an active object reaches y 0; disable hides it, enable rearms.
     [Fact]
     public void AttackDingSmoke()
     {
@@ -269,7 +269,7 @@ public class AmbientTests
         Assert.False(smoke.activeSelf);
     }
 
-    // J24: icons from the prop, role and pet tables; pop size and tip.
+    // Icons from the prop, role and pet tables; pop size and tip.
     [Fact]
     public void PackItemIcons()
     {

@@ -31,7 +31,7 @@ public class GiftChainTests
         return ui.transform;
     }
 
-    // J3: EnterGame opens the node dialog: the free pack, then the random pack resolved to a prop pack, then it ends.
+    // EnterGame opens the node dialog: the free pack, then the random pack resolved to a prop pack, then it ends.
     [Fact]
     public void EnterGameShowsEachPackBySubDialog()
     {
@@ -48,7 +48,7 @@ public class GiftChainTests
         Assert.True(GiftSystem.Instance.HasRecord(Channel.GetPackItem(1)));
     }
 
-    // J3: StartFighting's chain shows its pack only past the endless stage; the stage goes on when the chain ends.
+    // StartFighting's chain shows its pack only past the endless stage; the stage goes on when the chain ends.
     [Theory, InlineData(true), InlineData(false)]
     public void StartFightingChainGoesOnWhenPacksEnd(bool passed)
     {
@@ -64,7 +64,7 @@ public class GiftChainTests
         Assert.True(car.PosZ > 0);
     }
 
-    // J3: a random pack whose packs are all owned or bought draws nothing; the chain ends and the stage goes on.
+    // A random pack whose packs are all owned or bought draws nothing; the chain ends and the stage goes on.
     [Fact]
     public void StartFightingChainGoesOnWhenRandomPackIsUsedUp()
     {
@@ -81,7 +81,7 @@ public class GiftChainTests
         Assert.True(car.PosZ > 0);
     }
 
-    // J3: a pack shows, then is skipped once its role or pet is owned, and the training-end pack shows only once.
+    // A pack shows, then is skipped once its role or pet is owned, and the training-end pack shows only once.
     [Theory]
     [InlineData(GameNode.EndFighting, "SubPackRole", ItemType.RoleData)]
     [InlineData(GameNode.BackToMain, "SubPackPet", ItemType.Pet)]
@@ -102,7 +102,7 @@ public class GiftChainTests
         Assert.Null(Shown<BelteLor_NodePackdlg>());
     }
 
-    // J4: buying in the chain gives the items (free pack recorded, money paid through billing); the chain goes on as each award list closes.
+    // Buying in the chain gives the items (free pack recorded, money paid through billing); the chain goes on as each award list closes.
     [Fact]
     public void BuyingInTheChainGivesItemsThenGoesOn()
     {
@@ -127,7 +127,7 @@ public class GiftChainTests
         Assert.Null(Shown<BelteLor_NodePackdlg>());
     }
 
-    // J4: BuyPack spends the pack's price through ExpendMgr; only a paid pack gives its items and is recorded.
+    // BuyPack spends the pack's price through ExpendMgr; only a paid pack gives its items and is recorded.
     [Theory]
     [InlineData(PriceType.Jewel, true)]
     [InlineData(PriceType.Money, false)]
@@ -151,7 +151,7 @@ public class GiftChainTests
         Assert.False(LoadingUIMgr.IsLoading3);
     }
 
-    // J4: with the host's exit type set, closing asks Select: no closes, yes buys; a failed pay also closes, and the stage goes on.
+    // With the host's exit type set, closing asks Select: no closes, yes buys; a failed pay also closes, and the stage goes on.
     [Theory, InlineData(false), InlineData(true)]
     public void ClosingAsksSelectFirst(bool buy)
     {
@@ -172,7 +172,7 @@ public class GiftChainTests
         Assert.True(car.PosZ > 0);
     }
 
-    // J6: the main menu shows the role, pet and time buttons; the role pack buys through ExpendMgr and gives the shown roles.
+    // The main menu shows the role, pet and time buttons; the role pack buys through ExpendMgr and gives the shown roles.
     [Fact]
     public void MainMenuRoleButtonBuysTheShownRoles()
     {
@@ -191,7 +191,7 @@ public class GiftChainTests
             Assert.NotEqual(0u, RoleManager.Instance.GetAvatarUidByIndex(i));
     }
 
-    // J6: a closed hour, a lost rate roll or a past due time keeps each main menu button hidden.
+    // A closed hour, a lost rate roll or a past due time keeps each main menu button hidden.
     [Fact]
     public void MainMenuButtonsFollowHourRateAndDueTime()
     {
@@ -204,7 +204,7 @@ public class GiftChainTests
             Assert.False(ui.Find(btn).gameObject.activeSelf);
     }
 
-    // J6: the pet and time pack dialogs give their shown items only when paid, and hide either way.
+    // The pet and time pack dialogs give their shown items only when paid, and hide either way.
     [Theory, InlineData("petGiftBtn", true), InlineData("timeGiftBtn", true), InlineData("petGiftBtn", false)]
     public void MainMenuPackDialogsGiveShownItemsWhenPaid(string btn, bool paid)
     {
@@ -219,7 +219,7 @@ public class GiftChainTests
         Assert.False(dlg.gameObject.activeSelf);
     }
 
-    // J6: the free pack shown alone shows its items; confirm gives them, records the pack and finishes. With no items each pack dialog only finishes.
+    // The free pack shown alone shows its items; confirm gives them, records the pack and finishes. With no items each pack dialog only finishes.
     [Fact]
     public void FreePackConfirmGivesItemsAndRecords()
     {
@@ -244,7 +244,7 @@ public class GiftChainTests
         Assert.Equal(2000, PropManager.Instance.GetPropNum(PropManager.GOLD));
     }
 
-    // J7: the main menu's time pack counts down its days; prop 2002 in it shows the explanation, and it closes.
+    // The main menu's time pack counts down its days; prop 2002 in it shows the explanation, and it closes.
     [Fact]
     public void TimePackShowsDaysLeft()
     {
@@ -261,7 +261,7 @@ public class GiftChainTests
         Assert.False(time.gameObject.activeSelf);
     }
 
-    // J7: within a day the countdown reads hh:mm:ss; a pack that keeps its due time hides it.
+    // Within a day the countdown reads hh:mm:ss; a pack that keeps its due time hides it.
     [Theory]
     [InlineData(3 * 3600 + 4 * 60 + 5.5, true, "03:04:05")]
     [InlineData(3600, false, null)]
@@ -279,7 +279,7 @@ public class GiftChainTests
             Assert.Equal(text, label.GetComponent<UILabel>().text);
     }
 
-    // J7: in a node chain the time pack closes itself past its due time and is skipped when its role or pet is owned.
+    // In a node chain the time pack closes itself past its due time and is skipped when its role or pet is owned.
     [Theory]
     [InlineData(60, null, true)]
     [InlineData(-1, null, false)]

@@ -43,9 +43,9 @@ public class GiftPackTests
         return GiftSystem.ParsePackConfig(Encoding.UTF8.GetBytes(text));
     }
 
-    // J1: the shipped packs.xml is loaded at the start, and written back it reads the same.
+    // The shipped packs.xml is loaded at the start, and written back it reads the same.
     [Fact]
-    public void J1_ShippedPacksLoadAndWriteBack()
+    public void ShippedPacksLoadAndWriteBack()
     {
         TestGame.Boot();
         GiftSystem gift = GiftSystem.Instance;
@@ -58,9 +58,9 @@ public class GiftPackTests
         Assert.Equal(text, PackToXml.ToXml(Reparse(text)).ToString());
     }
 
-    // J1: a written file's channels, due dates, labels and prices, and its write-back read again.
+    // A written file's channels, due dates, labels and prices, and its write-back read again.
     [Fact]
-    public void J1_WrittenPacksParseAndRoundTrip()
+    public void WrittenPacksParseAndRoundTrip()
     {
         PackChannel ch = BootWithPacks();
         GiftSystem gift = GiftSystem.Instance;
@@ -85,9 +85,9 @@ public class GiftPackTests
         Assert.Equal(ch.nodes.Values.Select(node), again.nodes.Values.Select(node));
     }
 
-    // J2: records of repeatable packs reset at Enable, nodes registered, Disable, and records kept across a restart.
+    // Records of repeatable packs reset at Enable, nodes registered, Disable, and records kept across a restart.
     [Fact]
-    public void J2_RecordsNodesAndRestart()
+    public void RecordsNodesAndRestart()
     {
         TestGame.Boot(() => PlayerData.SetString("Key_PackRecord", "2,3,"));
         GiftSystem gift = GiftSystem.Instance;
@@ -115,9 +115,9 @@ public class GiftPackTests
         Assert.False(GiftSystem.Instance.HasRecord(ch.GetPackItem(1)));
     }
 
-    // J2: a finished resource update reloads the packs with the nodes registered once; a purged system handles none.
+    // A finished resource update reloads the packs with the nodes registered once; a purged system handles none.
     [Fact]
-    public void J2_ReloadRegistersNodesOnce_PurgeDropsThem()
+    public void ReloadRegistersNodesOnce_PurgeDropsThem()
     {
         TestGame.Boot();
         GiftSystem gift = GiftSystem.Instance;
@@ -133,14 +133,14 @@ public class GiftPackTests
         Assert.Single(shown);
     }
 
-    // J2: the pay SDKs without packs, and a packs file that does not read, leave the system off; nodes just finish.
+    // The pay SDKs without packs, and a packs file that does not read, leave the system off; nodes just finish.
     [Theory]
     [InlineData(PaySDK.YDMM, null)]
     [InlineData(PaySDK.YDJD, null)]
     [InlineData(PaySDK.Unicom_Blend, null)]
     [InlineData(PaySDK.Telcom_Blend, null)]
     [InlineData(PaySDK.NONE, "<root><channel ID=")]
-    public void J2_NoConfigLeavesGiftsOff(PaySDK sdk, string file)
+    public void NoConfigLeavesGiftsOff(PaySDK sdk, string file)
     {
         TestGame.Boot(() => { CompileConfig.Instance.iapSDK = sdk; if (file != null) WritePacks(file); });
         GiftSystem gift = GiftSystem.Instance;
@@ -150,9 +150,9 @@ public class GiftPackTests
         Assert.True(done);
     }
 
-    // J5: PackChecker's owned/bought codes and GetValidPackIndex over a node's normal and random packs.
+    // PackChecker's owned/bought codes and GetValidPackIndex over a node's normal and random packs.
     [Fact]
-    public void J5_CheckerAndValidPackIndex()
+    public void CheckerAndValidPackIndex()
     {
         PackChannel ch = BootWithPacks();
         GiftSystem gift = GiftSystem.Instance;
@@ -176,9 +176,9 @@ public class GiftPackTests
         Assert.Equal(1, checker.CheckNormal(ch.GetPackItem(3)));
     }
 
-    // J5: a random pack draws by its weights; the real-pack draw skips owned and bought packs.
+    // A random pack draws by its weights; the real-pack draw skips owned and bought packs.
     [Fact]
-    public void J5_RandomPackDraws()
+    public void RandomPackDraws()
     {
         PackChannel ch = BootWithPacks();
         PackRandom random = ch.GetRandomPack(100);
@@ -189,9 +189,9 @@ public class GiftPackTests
         Assert.All(Enumerable.Range(0, 50), i => Assert.Equal(3, GiftSystem.Instance.GetRealPackFromRandom(random).id));
     }
 
-    // J5: CheckPackItem refuses expired packs and Prop/Role packs whose role is already bought.
+    // CheckPackItem refuses expired packs and Prop/Role packs whose role is already bought.
     [Fact]
-    public void J5_CheckPackItem()
+    public void CheckPackItem()
     {
         PackChannel ch = BootWithPacks();
         Assert.False(GiftPackChecker.CheckPackItem(ch.GetPackItem(1)));
@@ -202,9 +202,9 @@ public class GiftPackTests
         Assert.False(GiftPackChecker.CheckPackItem(ch.GetPackItem(2)));
     }
 
-    // J5: PackNode.IsValidNode's codes: 0 show, 1 no packs, 2 no rate, 3 roll lost, 4 hour closed.
+    // PackNode.IsValidNode's codes: 0 show, 1 no packs, 2 no rate, 3 roll lost, 4 hour closed.
     [Fact]
-    public void J5_NodeCodes()
+    public void NodeCodes()
     {
         PackChannel ch = BootWithPacks();
         EngineHost.Seed(3);
@@ -215,9 +215,9 @@ public class GiftPackTests
         Assert.Equal(4, ch.GetPackNode(GameNode.BackToMain).IsValidNode());
     }
 
-    // J8: GiftConfig reads the free and pay gifts of a Hashtable and writes them back.
+    // GiftConfig reads the free and pay gifts of a Hashtable and writes them back.
     [Fact]
-    public void J8_GiftListsReadAndWrite()
+    public void GiftListsReadAndWrite()
     {
         Func<int, Hashtable> gift = id => new Hashtable { { "giftID", id }, { "name", "n" + id }, { "picture", "p" + id } };
         var table = new Hashtable { { "freeGift", new ArrayList { gift(1), gift(2) } }, { "payGift", new ArrayList { gift(7) } } };

@@ -61,7 +61,6 @@ public class PetTests
         return pet;
     }
 
-    // J16
     [Fact]
     public void PetStatusLoadsAtStartAndBuyingSavesIt()
     {
@@ -76,7 +75,6 @@ public class PetTests
         Assert.Equal("3:1, 3;2, 2;3, 1;", PlayerPrefs.GetString("PetStatus"));
     }
 
-    // J16
     [Theory]
     [InlineData("", 0, "0:")]
     [InlineData("1, 2;3, 1;", 1, "1:1, 2;3, 1;")]
@@ -89,7 +87,6 @@ public class PetTests
         Assert.Equal(resaved, PlayerPrefs.GetString("PetStatus"));
     }
 
-    // J16
     [Fact]
     public void AddBuyAndSwitchFollowOwnership()
     {
@@ -114,7 +111,6 @@ public class PetTests
         Assert.Equal(1, n[1]);
     }
 
-    // J16
     [Fact]
     public void LevelUpStopsAtTopAndInfoNeedsOwnedLevel()
     {
@@ -132,7 +128,6 @@ public class PetTests
         Assert.Equal(5, PM.GetPetInfoIgnoreOwn(1, 1).ScoreBuffPercent);
     }
 
-    // J17
     [Fact]
     public void ShippedTablesLoadAtStart()
     {
@@ -143,7 +138,6 @@ public class PetTests
         Assert.Equal(("Role_3_2", 150, WorthType.Jewel, 150), (r.prefabName, r.prise, r.worth.type, r.worth.count));
     }
 
-    // J17
     [Fact]
     public void DownloadedTableWinsOverShipped()
     {
@@ -158,7 +152,6 @@ public class PetTests
         Assert.Equal("Role_1_0", Configs.configReloading.GetReInfo(1).prefabName);
     }
 
-    // J17
     [Fact]
     public void PetTableSortsAndClampsLevels()
     {
@@ -177,7 +170,6 @@ public class PetTests
         Assert.Equal(0, cfg.GetPetInfo(6, 1).worth.count);
     }
 
-    // J17
     [Fact]
     public void ReloadingTableGroupsByRoleAndSortsByIndex()
     {
@@ -195,7 +187,6 @@ public class PetTests
         Assert.Throws<KeyNotFoundException>(() => cfg.GetRoleReInfo(4));
     }
 
-    // J18
     [Fact]
     public void PetIdlesThenRunsBesideTheRoleInAStage()
     {
@@ -213,7 +204,6 @@ public class PetTests
         Assert.InRange(d.z, -0.21f, 0f);
     }
 
-    // J18
     [Fact]
     public void IdleVariantsEachPlayTheirClipLength()
     {
@@ -232,7 +222,6 @@ public class PetTests
             Assert.InRange(runs[i + 1].at - runs[i].at, pet.anim[runs[i].clip].length - 0.03f, pet.anim[runs[i].clip].length + 0.03f);
     }
 
-    // J18
     [Theory]
     [InlineData(KeyCode.LeftArrow, Pet.PetState.PetLeft, "Left")]
     [InlineData(KeyCode.RightArrow, Pet.PetState.PetRight, "Right")]
@@ -249,7 +238,6 @@ public class PetTests
         Assert.True(pet.anim.IsPlaying("Run"));
     }
 
-    // J18
     [Fact]
     public void ShowInHandsOverToShowAndItsCustomIdle()
     {
@@ -264,7 +252,6 @@ public class PetTests
         Assert.True(hat.activeSelf);
     }
 
-    // J18
     [Fact]
     public void DyingTurnsWhileHpLastsThenLeaves()
     {
@@ -286,7 +273,6 @@ public class PetTests
         Assert.False(pet.gameObject.activeSelf);
     }
 
-    // J18
     [Fact]
     public void PetKeepsUpWithLaneChangesAndGoesAfterTheStage()
     {
@@ -303,7 +289,6 @@ public class PetTests
         Assert.True(pet == null);
     }
 
-    // J18
     [Fact]
     public void ModelHidesWhileTheRoleFlies()
     {
@@ -316,7 +301,6 @@ public class PetTests
         Assert.True(pet.Model.activeSelf && pet.Shadow.activeSelf);
     }
 
-    // J18
     [Fact]
     public void DisabledPetHearsNoRoleEvents()
     {
@@ -333,7 +317,6 @@ public class PetTests
         Assert.Equal(Pet.PetState.PetRight, pet.curState);
     }
 
-    // J19
     [Fact]
     public void ReloadingListHandsOutClonesByName()
     {

@@ -77,7 +77,7 @@ public class PlatformTests
 
     static string Configs(string file) { return Path.Combine(Application.persistentDataPath, "Configs", file); }
 
-    // J25: the start keeps the host's encrypt answer; each getter answers from the host, else falls back.
+    // The start keeps the host's encrypt answer; each getter answers from the host, else falls back.
     [Fact]
     public void AndroidUtilGettersAnswerFromHostOrFallBack()
     {
@@ -99,7 +99,7 @@ public class PlatformTests
         Assert.Throws<FormatException>(() => u.GetBtnFont());
     }
 
-    // J25: the pay type list and index, the revive pay list, and the licence check refused whatever the host holds.
+    // The pay type list and index, the revive pay list, and the licence check refused whatever the host holds.
     [Fact]
     public void PayTypeRevivePayListAndApkCheck()
     {
@@ -119,7 +119,7 @@ public class PlatformTests
         Assert.Contains("SDKControl.checkApkMd5(YOUR_APK_CHECK_KEY)", JavaHost.Calls);
     }
 
-    // J26: the config reply at the start sets Global.gameconfig and, with a share section, both WeChat platforms.
+    // The config reply at the start sets Global.gameconfig and, with a share section, both WeChat platforms.
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
@@ -146,7 +146,7 @@ public class PlatformTests
         }
     }
 
-    // J26: a gift code query answers the backend's status for the code once; a later reply is dropped.
+    // A gift code query answers the backend's status for the code once; a later reply is dropped.
     [Fact]
     public void GiftCodeQueryAnswersOncePerReply()
     {
@@ -158,7 +158,7 @@ public class PlatformTests
         Assert.Equal(new[] { "1" }, got);
     }
 
-    // J26: the notice button shows for the channel's notice and opens UINoticeDlg; a non-JSON notice hides the dialog.
+    // The notice button shows for the channel's notice and opens UINoticeDlg; a non-JSON notice hides the dialog.
     [Theory]
     [InlineData("{\"Title\":\"News\",\"Content\":\"Hello\"}", "News")]
     [InlineData("not json", null)]
@@ -180,7 +180,7 @@ public class PlatformTests
             Assert.Equal(new[] { "News", "Hello" }, new[] { Part<UILabel>(dlg.gameObject, "Title").text, Part<UILabel>(dlg.gameObject, "Content").text });
     }
 
-    // J27: with sharing on, a good share through ShareSDK rewards three times a day, then nothing.
+    // With sharing on, a good share through ShareSDK rewards three times a day, then nothing.
     [Fact]
     public void ShareRewardsThreeTimesADay()
     {
@@ -202,7 +202,7 @@ public class PlatformTests
         Assert.Equal("Run", ShareSDKGlobal.Instance.GetComponent<ShareSDK>().lastContent.shareParams["title"]);
     }
 
-    // J27: sharing off hides the button; a failed or cancelled share gives nothing.
+    // Sharing off hides the button; a failed or cancelled share gives nothing.
     [Theory]
     [InlineData("{}", ResponseState.Success)]
     [InlineData(ShareOn, ResponseState.Fail)]
@@ -228,7 +228,7 @@ public class PlatformTests
         return done;
     }
 
-    // J28: CheckUpdate fetches new and changed files, deletes dropped ones, skips names leaving Configs, keeps md5.json.
+    // CheckUpdate fetches new and changed files, deletes dropped ones, skips names leaving Configs, keeps md5.json.
     [Fact]
     public void ConfigSyncKeepsConfigsInStepWithServer()
     {
@@ -257,7 +257,7 @@ public class PlatformTests
         Assert.Equal(new[] { "out None", "in Loadding" }, states);
     }
 
-    // J28: a missing or silent md5.json, and files that fail or time out, report false with their messages.
+    // A missing or silent md5.json, and files that fail or time out, report false with their messages.
     [Fact]
     public void ConfigSyncReportsErrorsAndTimeOuts()
     {
@@ -290,7 +290,7 @@ public class PlatformTests
         }
     }
 
-    // J28: GiftDownloader answers 0 with the text, 1 for a 550 error, 2 for another error or a time-out.
+    // GiftDownloader answers 0 with the text, 1 for a 550 error, 2 for another error or a time-out.
     [Fact]
     public void GiftDownloaderResultCodes()
     {
@@ -310,7 +310,7 @@ public class PlatformTests
         Assert.Equal(new[] { "0{}", "1", "2", "2" }, new[] { got["v1"], got["v2"], got["v3"], got["v4"] });
     }
 
-    // J29: the music and effect toggles switch GameSetting, mute SoundMgr, and stay across a restart.
+    // The music and effect toggles switch GameSetting, mute SoundMgr, and stay across a restart.
     [Fact]
     public void MusicTogglesAreKeptAcrossRestart()
     {
@@ -334,7 +334,7 @@ public class PlatformTests
         Assert.False(GameSetting.Instance.isEffOn);
     }
 
-    // J29: the about text by operator (Telcom_Blend gets its own), with the build's version.
+    // The about text by operator (Telcom_Blend gets its own), with the build's version.
     [Theory]
     [InlineData(null, "About_Label")]
     [InlineData("5", "About_Label_DX")]
@@ -348,7 +348,7 @@ public class PlatformTests
         Assert.Contains(CompileConfig.Instance.bundleVersion, Part<UILabel>(dlg, "Label").text);
     }
 
-    // J29: the back key opens the exit dialog (paused); cancel resumes and closes; OK resumes and quits through PayUtil.
+    // The back key opens the exit dialog (paused); cancel resumes and closes; OK resumes and quits through PayUtil.
     // Opened without a callback, OK only closes it.
     [Fact]
     public void BackKeyExitDialogCancelResumesOkQuits()
@@ -378,7 +378,7 @@ public class PlatformTests
         Assert.True(dlg == null);
     }
 
-    // J29: EndlessResult shows the player's name and last rank; SetRank replaces it.
+    // EndlessResult shows the player's name and last rank; SetRank replaces it.
     [Fact]
     public void EndlessResultShowsNameAndRank()
     {

@@ -44,7 +44,7 @@ public class ReviveTests
         Assert.False(StageManager.Instance.HasStagePassedTrainingSection(1));
     }
 
-    [Fact] // J13
+    [Fact]
     public void RevivePanel_RevivesByJewelsAndTheRunGoesOn()
     {
         StartStage(12);
@@ -61,7 +61,7 @@ public class ReviveTests
         Assert.True(SceneManager.IsInStage);
     }
 
-    [Theory] // J13: the cost shown is the cost charged, clamped to the list's last entry
+    [Theory] // The cost shown is the cost charged, clamped to the list's last entry
     [InlineData(1, "10")]
     [InlineData(7, "20")]
     public void RevivePanel_CostFollowsReviveCount(int revives, string cost)
@@ -76,7 +76,7 @@ public class ReviveTests
         Assert.Equal(cost == "20", LessJewelDlg() != null);
     }
 
-    [Theory] // J13: only the panel's kind of tap shortens the countdown; time-out ends the stage lost
+    [Theory] // Only the panel's kind of tap shortens the countdown; time-out ends the stage lost
     [InlineData(true, "OnClick", "OnDoubleClick")]
     [InlineData(false, "OnDoubleClick", "OnClick")]
     public void RevivePanel_TapsShortenCountdownToLoss(bool singleClick, string counted, string ignored)
@@ -96,7 +96,7 @@ public class ReviveTests
         AssertLost();
     }
 
-    [Fact] // J13: abandon ends the stage lost; leaving the stage destroys the panel before its time-out
+    [Fact] // Abandon ends the stage lost; leaving the stage destroys the panel before its time-out
     public void RevivePanel_AbandonLosesAndLeavingDestroys()
     {
         StartStage(0);
@@ -115,7 +115,7 @@ public class ReviveTests
         Assert.True(StageManager.Instance.HasStagePassedTrainingSection(1));
     }
 
-    [Fact] // J14
+    [Fact]
     public void LessJewelDlg_OpensWhenShort_QuickPayBuysAndRevives()
     {
         StartStage(0);
@@ -140,7 +140,7 @@ public class ReviveTests
         Assert.True(SceneManager.IsInStage);
     }
 
-    [Theory] // J14: OK without quick pay revives by money, or ends the stage lost when unpaid
+    [Theory] // OK without quick pay revives by money, or ends the stage lost when unpaid
     [InlineData(true)]
     [InlineData(false)]
     public void LessJewelDlg_OkWithoutQuickPay(bool paid)
@@ -161,7 +161,7 @@ public class ReviveTests
             AssertLost();
     }
 
-    [Theory] // J14: variant by MM, offer from the host's pay list, button by type, countdown, close answers false
+    [Theory] // Variant by MM, offer from the host's pay list, button by type, countdown, close answers false
     [InlineData(false, "1", null, "钻石不足，花费4元即可获得45钻石")]
     [InlineData(true, "0", "104-108", "钻石不足，花费2元即可获得20钻石")]
     public void LessJewelDlg_VariantCountdownAndClose(bool mm, string buttonType, string payList, string offer)
@@ -210,7 +210,7 @@ public class ReviveTests
         return tip;
     }
 
-    [Theory] // J15: a role priced in money, and one in jewels
+    [Theory] // A role priced in money, and one in jewels
     [InlineData(1, "解锁阿宝只需6元")]
     [InlineData(3, "解锁灯灯只需400钻石")]
     public void BuyTip_BuyMakesRoleOwnedCurrentAndShowsAvatarAtHome(int roleIndex, string text)
@@ -240,7 +240,7 @@ public class ReviveTests
         Assert.True(junct.position == avatar.transform.position);
     }
 
-    [Theory] // J15: price and wording by role and font type; an unpaid buy or a close answers false once
+    [Theory] // Price and wording by role and font type; an unpaid buy or a close answers false once
     [InlineData(2, "2", "解锁丁丁只需10元", "领取", false)]
     [InlineData(1, "3", "解锁阿宝只需6元", "确定", true)]
     public void BuyTip_WordingAndFalseAnswers(int roleIndex, string font, string text, string btn, bool close)

@@ -68,7 +68,7 @@ public class SceneTests
         return mgr;
     }
 
-    // J20: the entrance takes over; restored after 5.2 s or on disable; sky switched once.
+    // The entrance takes over; restored after 5.2 s or on disable; sky switched once.
     [Fact]
     public void BossEntrance()
     {
@@ -101,7 +101,7 @@ public class SceneTests
         Assert.True(role.PosZ > z);
     }
 
-    // J20: the driver arms boss and role; a coin gives 10 gold once, a lost one goes after 10 s.
+    // The driver arms boss and role; a coin gives 10 gold once, a lost one goes after 10 s.
     [Fact]
     public void AcceleratorAndBossGold()
     {
@@ -131,7 +131,7 @@ public class SceneTests
         Assert.Equal(20, SceneManager.Instance.stageGold);
     }
 
-    // J20: the light shows in caves and on road 100002, not during the entrance.
+    // The light shows in caves and on road 100002, not during the entrance.
     [Theory]
     [InlineData(false, 0, false, false)]
     [InlineData(true, 0, false, true)]
@@ -150,7 +150,7 @@ public class SceneTests
         Assert.Equal(lit, light.activeSelf);
     }
 
-    // J21: every Distance: next time (wrapping), lightmaps, sky, kept.
+    // Every Distance: next time (wrapping), lightmaps, sky, kept.
     [Fact]
     public void TimeMovesOnEveryDistance()
     {
@@ -168,7 +168,7 @@ public class SceneTests
         Assert.Equal(1, Kit.Make<GameTime>("NextRun", "maps", maps).CurIndex);
     }
 
-    // J21: ResetTime wraps the kept time; no change while flying.
+    // ResetTime wraps the kept time; no change while flying.
     [Fact]
     public void ResetTimeAndFlight()
     {
@@ -186,7 +186,7 @@ public class SceneTests
         Assert.Equal((1, 1), (time.CurIndex, PlayerData.GetInt("GameTime", -1)));
     }
 
-    // J23: the driver launches the role, arms spark and fireworks; cleanup and reset on disable.
+    // The driver launches the role, arms spark and fireworks; cleanup and reset on disable.
     [Fact]
     public void FireworksFlight()
     {
@@ -222,7 +222,7 @@ public class SceneTests
         Assert.Equal((true, false), (ani.gameObject.activeSelf, ani.GetBool("start")));
     }
 
-    // J23: ten candies through SceneGen, 1 gold each as the role passes; the dropper goes.
+    // Ten candies through SceneGen, 1 gold each as the role passes; the dropper goes.
     [Fact]
     public void DroppedCandies()
     {
@@ -242,7 +242,7 @@ public class SceneTests
         Assert.True(drop == null);
     }
 
-    // J23: the brick timer runs in a stage with a pet; CloneGlodBrick places the brick.
+    // The brick timer runs in a stage with a pet; CloneGlodBrick places the brick.
     [Fact]
     public void GoldBrickTimer()
     {

@@ -29,7 +29,7 @@ public class ShopPayTests
 
     static int Gold { get { return PropManager.Instance.GetPropNum(PropManager.GOLD); } }
 
-    [Fact] // J9
+    [Fact]
     public void ShopButtonOpensPropsTab_StoreTabListsItsRows_BackGoesHome()
     {
         TestGame.Boot();
@@ -58,7 +58,7 @@ public class ShopPayTests
         Assert.Equal(new[] { GameNode.EnterShop, GameNode.BackToMain }, nodes);
     }
 
-    [Fact] // J9
+    [Fact]
     public void RowsLaidOutTopDown_UpAndDownScrollWithinContent_TabResetsToTop()
     {
         TestGame.Boot();
@@ -88,7 +88,7 @@ public class ShopPayTests
         Assert.Equal(Vector2.zero, view.GetComponent<UIPanel>().clipOffset);
     }
 
-    [Fact] // J10; a row with no background shows all the same
+    [Fact] // A row with no background shows all the same
     public void RowShowsMoneyGoldJewelOrBoughtPrice_JewelBackground()
     {
         TestGame.Boot();
@@ -126,7 +126,7 @@ public class ShopPayTests
         Assert.Equal(Color.red, Part<UILabel>(Row("80000金币"), "Desc").color);
     }
 
-    [Fact] // J10
+    [Fact]
     public void BuyingRowSpendsGivesAndShowsAwardList_NotEnoughGivesNothing()
     {
         TestGame.Boot();
@@ -150,7 +150,7 @@ public class ShopPayTests
         Assert.Null(Object.FindObjectOfType<AwardInfoListDlg>());
     }
 
-    [Fact] // J11
+    [Fact]
     public void MoneyRowPaysThroughBilling_UnpaidGivesNothing_PaidGivesWithoutAwardList()
     {
         TestGame.Boot();
@@ -174,7 +174,7 @@ public class ShopPayTests
         Assert.False(Part<BoxCollider>(row, "BuyBtn").enabled);
     }
 
-    [Fact] // J11: with the host's custom order the order goes to its PayUtil, and the paid answer reaches the callback
+    [Fact] // With the host's custom order the order goes to its PayUtil, and the paid answer reaches the callback
     public void CustomOrderGoesToHostPayUtilAndAnswerReachesItsCallback()
     {
         TestGame.Boot();
@@ -191,7 +191,7 @@ public class ShopPayTests
         Assert.Contains("JXAvos.onEvent(Pay, 2)", JavaHost.Calls);
     }
 
-    [Theory] // J11
+    [Theory]
     [InlineData(null, PaySDK.NONE)]
     [InlineData("2", PaySDK.YDMM)]
     [InlineData("3", PaySDK.YDJD)]
@@ -205,7 +205,7 @@ public class ShopPayTests
         Assert.Equal(expected, PayUtil.Instance.GetValidOperator());
     }
 
-    [Fact] // J11: when the channel handles exit, the back key exits through it with no dialog; the exit also runs at quit
+    [Fact] // When the channel handles exit, the back key exits through it with no dialog; the exit also runs at quit
     public void BackKeyExitsThroughChannel_ExitGameRunsAtQuit()
     {
         TestGame.Boot();
@@ -222,7 +222,7 @@ public class ShopPayTests
         Assert.Equal(2, JavaHost.Calls.Count(c => c == "PayUtil.ExitGame()"));
     }
 
-    [Theory] // J12
+    [Theory]
     [InlineData(PriceType.Gold, 600, 500, true, 100)]
     [InlineData(PriceType.Gold, 400, 500, false, 400)]
     [InlineData(PriceType.Jewel, 40, 30, true, 10)]
@@ -241,7 +241,7 @@ public class ShopPayTests
         Assert.DoesNotContain(JavaHost.Calls, c => c.Contains("pay"));
     }
 
-    [Fact] // J12
+    [Fact]
     public void BuyJewelByNumPaysMatchedOfferAndAddsItsJewels()
     {
         TestGame.Boot();
@@ -257,7 +257,7 @@ public class ShopPayTests
         Assert.Equal(70, JewelMgr.Instance.jewel);
     }
 
-    [Theory] // J12
+    [Theory]
     [InlineData(null, 45, 105)]
     [InlineData(null, 300, 108)]
     [InlineData("108-104-1", 10, 104)]

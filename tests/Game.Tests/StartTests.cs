@@ -5,7 +5,7 @@ using Xunit;
 
 public class StartTests
 {
-    // J0: Global loads the tables and packs.xml, enables GiftSystem and broadcasts NewUser, then EnterGame.
+    // Global loads the tables and packs.xml, enables GiftSystem and broadcasts NewUser, then EnterGame.
     [Fact]
     public void StartLoadsTablesAndPacksAndBroadcastsEnterGame()
     {
@@ -25,7 +25,7 @@ public class StartTests
         Assert.Equal(2, heard.Count);
     }
 
-    // J0: a later launch in the same player data is no longer a new user.
+    // A later launch in the same player data is no longer a new user.
     [Fact]
     public void SecondLaunchBroadcastsOnlyEnterGame()
     {

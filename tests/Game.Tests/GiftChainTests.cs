@@ -26,7 +26,7 @@ public class GiftChainTests
 
     static Transform MainUI()
     {
-        GameObject ui = (GameObject)Object.Instantiate(Prefabs.BuildMainUIGift());
+        GameObject ui = Object.Instantiate(Prefabs.BuildMainUIGift());
         EngineHost.Step();
         return ui.transform;
     }

@@ -17,7 +17,7 @@ public class PlatformTests
 
     static GameObject Place(GameObject prefab)
     {
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        GameObject go = UnityEngine.Object.Instantiate(prefab);
         EngineHost.Step();
         return go;
     }

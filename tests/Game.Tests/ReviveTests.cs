@@ -20,7 +20,7 @@ public class ReviveTests
 
     static GameObject ShowPanel(bool singleClick = true)
     {
-        GameObject panel = (GameObject)Object.Instantiate(Prefabs.BuildReviveDlg(singleClick));
+        GameObject panel = Object.Instantiate(Prefabs.BuildReviveDlg(singleClick));
         EngineHost.Step();
         return panel;
     }
@@ -204,7 +204,7 @@ public class ReviveTests
     static GameObject ShowBuyTip(int roleIndex, List<bool> results)
     {
         CurPlayerData.Instance.avatarData = RoleData.Create(roleIndex);
-        GameObject tip = (GameObject)Object.Instantiate(Prefabs.BuildBuyTip());
+        GameObject tip = Object.Instantiate(Prefabs.BuildBuyTip());
         tip.GetComponent<BuyTip>().OnShow(results.Add);
         EngineHost.Run(1.1f);
         return tip;

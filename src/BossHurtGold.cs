@@ -34,14 +34,14 @@ public class BossHurtGold : MonoBehaviour
             GameObject.Destroy(gameObject);
         }
 
-        Vector3 pos = SimDriving.Position;
-        Vector3 pos2 = transform.position;
-        pos2 = Vector3.MoveTowards(pos2, pos, Time.deltaTime*speed);
-        transform.position = pos2;
+        Vector3 rolePos = SimDriving.Position;
+        Vector3 coinPos = transform.position;
+        coinPos = Vector3.MoveTowards(coinPos, rolePos, Time.deltaTime*speed);
+        transform.position = coinPos;
 
         // Arriving within 0.1 units grants 10 gold once and removes the coin; isjinbi keeps later
         // fixed steps before the deferred Destroy from granting it again.
-        if (!isjinbi && (pos2 - pos).magnitude < 0.1f)
+        if (!isjinbi && (coinPos - rolePos).magnitude < 0.1f)
         {
             isjinbi = true;
             SceneManager.Instance.AddGoldCoinWithEvent(10);

@@ -24,9 +24,9 @@ public class Butterfly : MonoBehaviour
     private float timeScale = 1;
     private Vector3 startPos;
     private Vector3 targetPos;
-    private float mFloat = 0f;
-    private float mF2 = 0;
-    private float mF1 = 0;
+    private float flightProgress = 0f;
+    private float arcShift = 0;
+    private float arcDrop = 0;
 
     public enum ButterflyType
     { 
@@ -41,8 +41,8 @@ public class Butterfly : MonoBehaviour
         {
             startPos = this.transform.position;
             targetPos = targetTrans.position;
-            mF1 = Random.Range(0f, 5f);
-            mF2 = Random.Range(1f, 1f);
+            arcDrop = Random.Range(0f, 5f);
+            arcShift = Random.Range(1f, 1f);
             // The target marker only marks the placement, so its renderer and collider are hidden
             // at runtime.
             targetTrans.GetComponent<MeshRenderer>().enabled = false;
@@ -61,21 +61,21 @@ public class Butterfly : MonoBehaviour
         {
             return;
         }
-        mFloat += Time.deltaTime * timeScale;
-        // Slerps around a center shifted down by mF1 (0–5) and along x by mF2, so the flight arcs
+        flightProgress += Time.deltaTime * timeScale;
+        // Slerps around a center shifted down by arcDrop (0–5) and along x by arcShift, so the flight arcs
         // instead of going straight.
         Vector3 center = (startPos + targetPos) * 0.5F;
-        center -= new Vector3(mF2, mF1 , 0);
+        center -= new Vector3(arcShift, arcDrop , 0);
         Vector3 riseRelCenter = startPos - center;
         Vector3 setRelCenter = targetPos - center;
-        butterfly.transform.position = Vector3.Slerp(riseRelCenter, setRelCenter, mFloat);
+        butterfly.transform.position = Vector3.Slerp(riseRelCenter, setRelCenter, flightProgress);
         butterfly.transform.position += center;
 
         // Slerp clamps t at 1 and Vector3 == compares approximately, so the end point counts as
         // arrival. The endpoints then swap and the butterfly turns 180°.
         if (butterfly.transform.position == targetPos)
         {
-            mFloat = 0;
+            flightProgress = 0;
             Vector3 tmpPos = startPos;
             startPos = targetPos;
             targetPos = tmpPos;

@@ -264,8 +264,8 @@ public class PetManager
             return;
         }
 
-        string[] data2 = dataPart.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);  //把数据去掉分号分开
-        foreach (string pet in data2)                       //遍历宠物
+        string[] petEntries = dataPart.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);  //把数据去掉分号分开
+        foreach (string pet in petEntries)                       //遍历宠物
         {
             string[] petInfo = pet.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);  //把宠物编号和等级分开
             if (petInfo.Length >= 2)                        //如果信息不够直接进入下一个循环

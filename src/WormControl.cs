@@ -5,7 +5,7 @@ public class WormControl : MonoBehaviour {
     public float moveDis = 20f;
     public float moveSpeed = 10f;
 
-    private float tmpDs = 0;
+    private float walkedDis = 0;
     private int dir = 1;
 
 	// Use this for initialization
@@ -33,13 +33,13 @@ public class WormControl : MonoBehaviour {
         if (animation.IsPlaying("Walk"))
         {
             transform.localPosition += transform.localRotation * Vector3.forward  * moveSpeed * Time.deltaTime;
-            // tmpDs counts the distance walked on this leg. After moveDis units it resets and the
+            // walkedDis counts the distance walked on this leg. After moveDis units it resets and the
             // worm turns 180°, so it paces between two points.
-            tmpDs += moveSpeed * Time.deltaTime;
-            if (tmpDs >= moveDis)
+            walkedDis += moveSpeed * Time.deltaTime;
+            if (walkedDis >= moveDis)
             {
                 dir *= -1;
-                tmpDs = 0;
+                walkedDis = 0;
                 transform.Rotate(Vector3.up * 180,Space.Self);
             }
         }
@@ -50,7 +50,7 @@ public class WormControl : MonoBehaviour {
     /// </summary>
     void OnDrawGizmos()
     {
-        var endP = transform.localRotation * Vector3.forward * (moveDis - tmpDs)  + transform.localPosition;
+        var endP = transform.localRotation * Vector3.forward * (moveDis - walkedDis)  + transform.localPosition;
         Gizmos.color = Color.yellow;
         Gizmos.DrawLine(transform.localPosition, endP);
     

@@ -72,8 +72,7 @@ public class BossFristCheckMgr : MonoBehaviour
 
         // Flattens the first three road clips to y = 0, so SceneGen must already hold at least
         // three clips.
-        List<RoadClip> roadClips = new List<RoadClip>();
-        roadClips = SceneGen.Instance.GetRoadClips();
+        List<RoadClip> roadClips = SceneGen.Instance.GetRoadClips();
         Vector3 pos = roadClips[0].exteriorObj.transform.position;
         Vector3 pos2 = roadClips[1].exteriorObj.transform.position;
         Vector3 pos3 = roadClips[2].exteriorObj.transform.position;

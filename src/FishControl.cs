@@ -27,8 +27,7 @@ public class FishControl : MonoBehaviour {
         if (!animation.isPlaying)
         {
             // When a clip ends, Jump is picked with 3-in-10 odds, otherwise Swam.
-            int tmp = Random.Range(0, 10);
-            if (tmp < 3)
+            if (Random.Range(0, 10) < 3)
             {
                 animation.CrossFade("Jump");
             }

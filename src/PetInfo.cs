@@ -42,8 +42,7 @@ public class PetInfo : System.IComparable
         ret.HP = int.Parse(list[5]);
 
         ret.IconName = list[6];
-        Hashtable h = MiniJSON.jsonDecode(list[7]) as Hashtable;
-        ret.worth = new WorthInfo(h);
+        ret.worth = new WorthInfo(MiniJSON.jsonDecode(list[7]) as Hashtable);
         ret.typeStr = list[8];
         ret.skillStr = list[9];
         ret.iconStr = list[10];

@@ -20,8 +20,7 @@ public class WormControl : MonoBehaviour {
 	    if (!animation.isPlaying)
         {
             // When a clip ends, Idle is picked with 3-in-10 odds, otherwise Walk.
-            int tmp = Random.Range(0, 10);
-            if(tmp < 3)
+            if(Random.Range(0, 10) < 3)
             {
                 animation.CrossFade("Idle");
             }

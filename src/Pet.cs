@@ -76,11 +76,11 @@ public class Pet : MonoBehaviour
                     {
                         //动作为Idle时，可能产生随机数
                         int iRandomAnim = Random.Range(0, 10);      //生成10以内的随机数
-                        if (iRandomAnim <= 1f)                      //随机数小于等于1时
+                        if (iRandomAnim <= 1)                       //随机数小于等于1时
                         {
                             animName = "Idle02";                    //宠物动作名改为Idle02
                         }
-                        else if (iRandomAnim <= 3f)                 //随机数大于1，小于等于3时
+                        else if (iRandomAnim <= 3)                  //随机数大于1，小于等于3时
                         {
                             animName = "Idle01";                    //宠物动作名改为Idle01
                         }
@@ -206,7 +206,7 @@ public class Pet : MonoBehaviour
                     {
                         //动作为Show时，可能产生随机数，以下代码同前
                         int iRandomAnim = Random.Range(0, 10);
-                        if (iRandomAnim <= 2f)
+                        if (iRandomAnim <= 2)
                         {
                             animName2 = "ShowIdle";
                         }
@@ -219,7 +219,7 @@ public class Pet : MonoBehaviour
                             {
                                 Obj.gameObject.SetActive(false);
                             }
-                            if (iRandomAnim >= 8f && anim.GetClip("IdleCustom"))
+                            if (iRandomAnim >= 8 && anim.GetClip("IdleCustom"))
                             {
                                 foreach (var Obj in CustomHideObjs)
                                 {

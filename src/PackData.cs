@@ -242,7 +242,7 @@ public class PackNode
         {
             return 4;
         }
-        return 0;
+        return NodeCheck.OK;
     }
 
     /// <summary>

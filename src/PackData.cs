@@ -289,8 +289,7 @@ public class PackConfig
 
     public PackNode GetPackNode(string channel, GameNode node)
     {
-        PackChannel packCha = this.GetChannelConfig(channel);
-        return packCha.GetPackNode(node);
+        return this.GetChannelConfig(channel).GetPackNode(node);
     }
 	
 	public PackChannel DefaultChannel

@@ -59,18 +59,18 @@ public class PackToXml
         }
         return channel;
     }
-    public static SecurityElement ToXml(PackRandom packCha)
+    public static SecurityElement ToXml(PackRandom randomPack)
     {
         // A random pack uses the same element tag as a normal pack but carries only ID and name.
         // Its children are weighted entries rather than items.
         SecurityElement psacks = new SecurityElement(PackTags.PackItem);
-        psacks.AddAttribute(PackTags.PackItemID, packCha.id.ToString());
-        psacks.AddAttribute(PackTags.PackItemName, packCha.name);
-        if (packCha.mRealPacks != null)
+        psacks.AddAttribute(PackTags.PackItemID, randomPack.id.ToString());
+        psacks.AddAttribute(PackTags.PackItemName, randomPack.name);
+        if (randomPack.mRealPacks != null)
         {
-            for (int i = 0; i < packCha.mRealPacks.Count; i++)
+            for (int i = 0; i < randomPack.mRealPacks.Count; i++)
             {
-                psacks.AddChild(ToXml(packCha.mRealPacks[i]));
+                psacks.AddChild(ToXml(randomPack.mRealPacks[i]));
             }
         }
         return psacks;
@@ -85,36 +85,36 @@ public class PackToXml
         item.AddAttribute(PackTags.RandomItemRate, randomItem.i2.ToString());
         return item;
     }
-    public static SecurityElement ToXml(PackItem packCha)
+    public static SecurityElement ToXml(PackItem packItem)
     {
         SecurityElement psacks = new SecurityElement(PackTags.PackItem);
-        psacks.AddAttribute(PackTags.PackItemID, packCha.id.ToString());
-        psacks.AddAttribute(PackTags.PackItemName, packCha.name);
-        psacks.AddAttribute(PackTags.PackItemType, packCha.type.ToString());
-        psacks.AddAttribute(PackTags.PackItemRepeat, packCha.repeat ? "1" : "0");
+        psacks.AddAttribute(PackTags.PackItemID, packItem.id.ToString());
+        psacks.AddAttribute(PackTags.PackItemName, packItem.name);
+        psacks.AddAttribute(PackTags.PackItemType, packItem.type.ToString());
+        psacks.AddAttribute(PackTags.PackItemRepeat, packItem.repeat ? "1" : "0");
         // With no price, both price attributes are written as empty strings rather than left out,
         // so every pack element has the same attribute set.
-        if (packCha.price == null)
+        if (packItem.price == null)
         {
             psacks.AddAttribute(PackTags.PackItemPriceType, string.Empty);
             psacks.AddAttribute(PackTags.PackItemPrice, string.Empty);
         }
         else
         {
-            psacks.AddAttribute(PackTags.PackItemPriceType, packCha.price.priceType.ToString());
-            psacks.AddAttribute(PackTags.PackItemPrice, packCha.price.val.ToString());
+            psacks.AddAttribute(PackTags.PackItemPriceType, packItem.price.priceType.ToString());
+            psacks.AddAttribute(PackTags.PackItemPrice, packItem.price.val.ToString());
         }
-        psacks.AddAttribute(PackTags.PackItemPrimePrice, packCha.primePrice);
-        psacks.AddAttribute(PackTags.PackItemLine, packCha.line ? "1" : "0");
-        psacks.AddAttribute(PackTags.PackItemSalePrice, packCha.salePrice);
-        psacks.AddAttribute(PackTags.PackItemDueTime, packCha.dueTime.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
-        psacks.AddAttribute(PackTags.PackItemIgnoreDueTime, packCha.ignoreDueTime ? "true" : "false");
-        psacks.AddAttribute(PackTags.PackItemBtnLabel, packCha.btnLabel);
-        if (packCha.items != null)
+        psacks.AddAttribute(PackTags.PackItemPrimePrice, packItem.primePrice);
+        psacks.AddAttribute(PackTags.PackItemLine, packItem.line ? "1" : "0");
+        psacks.AddAttribute(PackTags.PackItemSalePrice, packItem.salePrice);
+        psacks.AddAttribute(PackTags.PackItemDueTime, packItem.dueTime.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture));
+        psacks.AddAttribute(PackTags.PackItemIgnoreDueTime, packItem.ignoreDueTime ? "true" : "false");
+        psacks.AddAttribute(PackTags.PackItemBtnLabel, packItem.btnLabel);
+        if (packItem.items != null)
         {
-            for (int i = 0; i < packCha.items.Length; i++)
+            for (int i = 0; i < packItem.items.Length; i++)
             {
-                psacks.AddChild(ToXml(packCha.items[i]));
+                psacks.AddChild(ToXml(packItem.items[i]));
             }
         }
         return psacks;
@@ -131,21 +131,21 @@ public class PackToXml
     /// <summary>
     /// Each pack reference writes its ID, its kind (Normal or Random) and its weight.
     /// </summary>
-    public static SecurityElement ToXml(PackNode packCha)
+    public static SecurityElement ToXml(PackNode packNode)
     {
         SecurityElement node = new SecurityElement(PackTags.NodeItem);
-        node.AddAttribute(PackTags.NodeItemName, packCha.node.ToString());
-        node.AddAttribute(PackTags.NodeItemRate, packCha.rate.ToString());
+        node.AddAttribute(PackTags.NodeItemName, packNode.node.ToString());
+        node.AddAttribute(PackTags.NodeItemRate, packNode.rate.ToString());
         // popupTimes is written as stored. It is read elsewhere one character per hour of the day.
-        node.AddAttribute(PackTags.NodeItemTimes, packCha.popupTimes);
-        if (packCha != null && packCha.packList != null)
+        node.AddAttribute(PackTags.NodeItemTimes, packNode.popupTimes);
+        if (packNode != null && packNode.packList != null)
         {
-            for (int j = 0; j < packCha.packList.Count; j++)
+            for (int j = 0; j < packNode.packList.Count; j++)
             {
                 SecurityElement pack = new SecurityElement(PackTags.NodeItemPackTag);
-                pack.AddAttribute(PackTags.NodeItemPackID, packCha.packList[j].packId.ToString());
-                pack.AddAttribute(PackTags.PackType, packCha.packList[j].type.ToString());
-                pack.AddAttribute(PackTags.NodeItemPackRate, packCha.packList[j].rate.ToString());
+                pack.AddAttribute(PackTags.NodeItemPackID, packNode.packList[j].packId.ToString());
+                pack.AddAttribute(PackTags.PackType, packNode.packList[j].type.ToString());
+                pack.AddAttribute(PackTags.NodeItemPackRate, packNode.packList[j].rate.ToString());
                 node.AddChild(pack);
             }
         }

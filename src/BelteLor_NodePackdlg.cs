@@ -75,16 +75,16 @@ public class BelteLor_NodePackdlg : UIDisplayBase {
 		}
 	}
 
-	PackItem GetRealPack(PackNode.Elem elel){
-		if( elel.type == PackNode.Type.Normal ){
-			PackItem p = elel.node.parent.GetPackItem(elel.packId);
+	PackItem GetRealPack(PackNode.Elem elem){
+		if( elem.type == PackNode.Type.Normal ){
+			PackItem p = elem.node.parent.GetPackItem(elem.packId);
 			if( p == null){
-				Debugger.LogError("error !!! get pack fail ! index : " + elel.packId );
+				Debugger.LogError("error !!! get pack fail ! index : " + elem.packId );
 			}
 			return p;
 		}else{
 			// Random packs are resolved to a concrete pack by GiftSystem.
-			PackRandom p = elel.node.parent.GetRandomPack(elel.packId);
+			PackRandom p = elem.node.parent.GetRandomPack(elem.packId);
 			return GiftSystem.Instance.GetRealPackFromRandom(p);
 		}
 	}
@@ -101,9 +101,9 @@ public class BelteLor_NodePackdlg : UIDisplayBase {
 		return subPack;
 	}
 
-	void dlg_onParamChange(Params.Param obj)
+	void dlg_onParamChange(Params.Param param)
 	{
-		var val = obj.Getobject() as Tuple<List<PackNode.Elem>,System.Action>;
+		var val = param.Getobject() as Tuple<List<PackNode.Elem>,System.Action>;
 		
 		packs = val.mVal1;
 		mOnFinish = val.mVal2;

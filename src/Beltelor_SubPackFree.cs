@@ -70,17 +70,17 @@ public class Beltelor_SubPackFree : BelteLor_SubPack
         }
     }
 
-    public void OnShow(List<BaseItem> showItems, PackItem mPackItem = null)
+    public void OnShow(List<BaseItem> showItems, PackItem packItem = null)
     {
-        var mParam = this.GetComponent<UINewDlg>();
-        mOnClose = mParam.mParam.GetDel();
+        var owner = this.GetComponent<UINewDlg>();
+        mOnClose = owner.mParam.GetDel();
         // A null list returns after mOnClose is captured, so slots and sounds are left untouched.
         if (showItems == null)
         {
             return;
         }
         itemArray = showItems;
-        mPack = mPackItem;
+        mPack = packItem;
         for (int i = 0; i < items.Length; i++)
         {
             items[i].gameObject.SetActive(false);

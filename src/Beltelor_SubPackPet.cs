@@ -42,10 +42,10 @@ public class Beltelor_SubPackPet : BelteLor_SubPack
         return isShow;
     }
 
-    public void OnShow(List<BaseItem> showItems, PackItem mPackItem = null)
+    public void OnShow(List<BaseItem> showItems, PackItem packItem = null)
     {
-        var mParam = this.GetComponent<UINewDlg>();
-        mOnClose = mParam.mParam.GetDel();
+        var owner = this.GetComponent<UINewDlg>();
+        mOnClose = owner.mParam.GetDel();
         if (showItems == null)
         {
             return;
@@ -53,8 +53,8 @@ public class Beltelor_SubPackPet : BelteLor_SubPack
         itemArray = showItems;
         aloneShow = true;
         // mPack must be assigned before InitBaseInfo, which reads mPack.salePrice, so a null
-        // mPackItem fails there.
-        mPack = mPackItem;
+        // packItem fails there.
+        mPack = packItem;
         InitBaseInfo();
         InitCustomInfo();
         if (ac)

@@ -44,10 +44,10 @@ public class Beltelor_SubPackRole : BelteLor_SubPack
         return isShow;
     }
 
-    public void OnShow(List<BaseItem> showItems, PackItem mPackItem = null)
+    public void OnShow(List<BaseItem> showItems, PackItem packItem = null)
     {
-        var mParam = this.GetComponent<UINewDlg>();
-        mOnClose = mParam.mParam.GetDel();
+        var owner = this.GetComponent<UINewDlg>();
+        mOnClose = owner.mParam.GetDel();
         if (showItems == null)
         {
             return;
@@ -55,7 +55,7 @@ public class Beltelor_SubPackRole : BelteLor_SubPack
         itemArray = showItems;
         aloneShow = true;
         // mPack must be set before InitBaseInfo, which reads mPack.salePrice.
-        mPack = mPackItem;
+        mPack = packItem;
         InitBaseInfo();
         InitCustomInfo();
         if (ac)

@@ -132,15 +132,15 @@ public class Beltelor_SubPackTime : BelteLor_SubPack
         return isShow;
     }
 
-    public void OnShow(List<BaseItem> showItems, PackItem mPackItem = null)
+    public void OnShow(List<BaseItem> showItems, PackItem packItem = null)
     {
-        var mParam = this.GetComponent<UINewDlg>();
-        mOnClose = mParam.mParam.GetDel();
-        // Unlike the other packs, showItems is stored without a null check. mPackItem must be
+        var owner = this.GetComponent<UINewDlg>();
+        mOnClose = owner.mParam.GetDel();
+        // Unlike the other packs, showItems is stored without a null check. packItem must be
         // non-null because InitBaseInfo reads it.
         itemArray = showItems;
         aloneShow = true;
-        mPack = mPackItem;
+        mPack = packItem;
         InitBaseInfo();
         InitCustomInfo();
 

@@ -291,8 +291,8 @@ public class PackParse
                 var elemType = (PackNode.Type)Enum.Parse(typeof(PackNode.Type), child.Attribute(PackTags.PackType));
                 var packID = Int32.Parse(child.Attribute(PackTags.NodeItemPackID));
                 // Compared against the 1 to 99 roll in IsValidNode.
-                var packRand = Int32.Parse(child.Attribute(PackTags.NodeItemPackRate));
-                node.packList.Add(new PackNode.Elem(elemType, packID, packRand, node));
+                var packRate = Int32.Parse(child.Attribute(PackTags.NodeItemPackRate));
+                node.packList.Add(new PackNode.Elem(elemType, packID, packRate, node));
             }
         }
 

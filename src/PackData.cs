@@ -56,16 +56,16 @@ public class PackRandom : IPackItem
         }
         int maxRange = list [list.Count - 1].mVal2;
         var val = UnityEngine.Random.Range(0, maxRange);
-        PackItem copy = null;
+        PackItem picked = null;
         for (int i = 0; i < list.Count; i++)
         {
             if (val < list [i].mVal2)
             {
-                copy = list [i].mVal1;
+                picked = list [i].mVal1;
                 break;
             }
         }
-        return copy;
+        return picked;
     }
 
     public PackItem GetRealPack(int realPackID)
@@ -94,16 +94,16 @@ public class PackRandom : IPackItem
             return null;
         int maxRange = list [list.Count - 1].mVal2;
         var val = UnityEngine.Random.Range(0, maxRange);
-        PackItem copy = null;
+        PackItem picked = null;
         for (int i = 0; i < list.Count; i++)
         {
             if (val < list [i].mVal2)
             {
-                copy = list [i].mVal1;
+                picked = list [i].mVal1;
                 break;
             }
         }
-        return copy;
+        return picked;
     }
 }
 public class PackItem : IPackItem

@@ -131,8 +131,7 @@ public class AndroidUtil
     /// </summary>
     public string GetPackStyle()
     {
-        string value = UtilMethod<string>("1", "getPopupEntityData", 11);
-        return value;
+        return UtilMethod<string>("1", "getPopupEntityData", 11);
     }
 
     public int GetBtnFont()

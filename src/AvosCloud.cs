@@ -13,8 +13,7 @@ public class AvosCloud : MonoBehaviour {
 	public static AvosCloud Instance{
 		get{
 			if(_sInstance == null){
-				GameObject obj = new GameObject("AvosCloud");
-				_sInstance = obj.AddComponent<AvosCloud>();
+				_sInstance = new GameObject("AvosCloud").AddComponent<AvosCloud>();
 			}
 			return _sInstance;
 		}

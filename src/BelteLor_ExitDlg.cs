@@ -33,8 +33,7 @@ public class BelteLor_ExitDlg : MonoBehaviour {
 
         if (dlg.mParam != null)
         {
-            System.Action a = dlg.mParam.GetDel();
-            this.setParam(a);
+            this.setParam(dlg.mParam.GetDel());
             Global.Instance.Pause();
         }
     }

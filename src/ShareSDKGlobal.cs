@@ -154,8 +154,7 @@ public class ShareSDKGlobal : MonoBehaviour
 #if UNITY_IOS
         fileHead = string.Empty;
 #endif
-        string path = fileHead + Application.streamingAssetsPath + "/";
-        return path;
+        return fileHead + Application.streamingAssetsPath + "/";
     }
     private IEnumerator copy(string fileName, Action cb){
         string src = getStreamingPath_for_www()+fileName;

@@ -23,10 +23,9 @@ public class UINoticeDlg : UINewDlg
         if (mParam == null)
             return;
 
-        String _descr = mParam.GetString();
         // The reply is expected to be a JSON object; anything else decodes to null and the dialog
         // hides.
-        Hashtable _data = MiniJSON.jsonDecode(_descr) as Hashtable;
+        Hashtable _data = MiniJSON.jsonDecode(mParam.GetString()) as Hashtable;
         if (_data == null)
         {
             OnHide();

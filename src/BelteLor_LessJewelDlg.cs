@@ -55,11 +55,9 @@ public class BelteLor_LessJewelDlg : UIDisplayBase {
             // The label shows the matched offer's configured money price and its gem count, not
             // mNeedNum itself.
             PurchaseData p = ExpendMgr.instance.GetMatchedIap(AndroidUtil.Instance.getRevivePayList(), mNeedNum);
-            int m1 = p.price.val;
-            ConfigIAP.Item k = IAPMgr.instance.getItem(m1);
-            float r = k.price;
-            int t1 = p.item.num;
-            needNum.text = string.Format(Localization.Get("LessJewel_Buy"),r,t1);
+            float money = IAPMgr.instance.getItem(p.price.val).price;
+            int jewelNum = p.item.num;
+            needNum.text = string.Format(Localization.Get("LessJewel_Buy"),money,jewelNum);
 
             jewels.text = JewelMgr.Instance.jewel.ToString();      
 			if(AndroidUtil.Instance.IsGetButton()){

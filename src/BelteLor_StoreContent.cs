@@ -86,15 +86,15 @@ public class BelteLor_StoreContent : MonoBehaviour {
 		float Padding = 20; //20 : between padding
 
 		// Starts at the clip region's top edge: half the view height plus the clip centre's y.
-		float mCLip = panel.GetViewSize().y / 2 + panel.finalClipRegion.y;
+		float rowTop = panel.GetViewSize().y / 2 + panel.finalClipRegion.y;
 
 		foreach (Transform item in listItem) {
 			// With view height 400 and clip y 0, the first 144-high row centres at 128. The next
 			// row's top is 200 - 144 - 20 = 36.
-			mCLip -= item.GetComponent<BelteLor_ShopItem>().height / 2;
-			item.localPosition = Vector3.up * (mCLip);
+			rowTop -= item.GetComponent<BelteLor_ShopItem>().height / 2;
+			item.localPosition = Vector3.up * (rowTop);
 
-			mCLip -= item.GetComponent<BelteLor_ShopItem>().height / 2 + Padding;
+			rowTop -= item.GetComponent<BelteLor_ShopItem>().height / 2 + Padding;
 			ContentHeight += item.GetComponent<BelteLor_ShopItem>().height + Padding;
 		}
 

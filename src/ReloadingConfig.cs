@@ -87,13 +87,13 @@ public class ReloadingConfig : AbstractConfig
             return;
         }
 
-        foreach (ReloadingInfo obj in listReInfo)   //遍历换装信息列表
+        foreach (ReloadingInfo info in listReInfo)   //遍历换装信息列表
         {
-            if (!__dict.ContainsKey(obj.role))      //列表的一项不是字典的键
+            if (!__dict.ContainsKey(info.role))      //列表的一项不是字典的键
             {
-                __dict[obj.role] = new List<ReloadingInfo>();       //把列表的一项给字典赋值为空列表
+                __dict[info.role] = new List<ReloadingInfo>();       //把列表的一项给字典赋值为空列表
             }
-            __dict[obj.role].Add(obj);      //列表的项放到自己建的字典里面的一项中列表的末尾
+            __dict[info.role].Add(info);      //列表的项放到自己建的字典里面的一项中列表的末尾
         }
 
         foreach (List<ReloadingInfo> value in __dict.Values)    //遍历字典所有的值
@@ -111,8 +111,8 @@ public class ReloadingConfig : AbstractConfig
 
         if (__dict.ContainsKey(iRoleIndex))
         {
-            reInfo = __dict[iRoleIndex].Find(delegate(ReloadingInfo obj){
-                return obj.index == index;
+            reInfo = __dict[iRoleIndex].Find(delegate(ReloadingInfo info){
+                return info.index == index;
             });
         }
 

@@ -44,14 +44,14 @@ public class ReloadingList : ScriptableObject
     /// </summary>
     public GameObject GetReloadingPrefab(string name)       //根据名字得到换装角色
     {
-        GameObject obj = null;
-        dictNamePrefab.TryGetValue(name, out obj);
-        if(!obj)
+        GameObject prefab = null;
+        dictNamePrefab.TryGetValue(name, out prefab);
+        if(!prefab)
         {
             Debugger.LogError("Cannot find Reloading Prefab with name " + name);
             return null;
         }
 
-        return Object.Instantiate(obj) as GameObject;
+        return Object.Instantiate(prefab) as GameObject;
     }
 }

@@ -53,7 +53,7 @@ public class ShareSDKGlobal : MonoBehaviour
         foreach (FieldInfo field in fieldInfos)
         {
             DevInfo value = (DevInfo)field.GetValue(ssdk.devInfo);
-            int type2 = (int)value.GetType().GetField("type").GetValue(value);
+            int platformId = (int)value.GetType().GetField("type").GetValue(value);
             FieldInfo[] childFieldInfos = value.GetType().GetFields();
             Hashtable subsetting = new Hashtable();
             foreach (FieldInfo subField in childFieldInfos)
@@ -71,7 +71,7 @@ public class ShareSDKGlobal : MonoBehaviour
                     subsetting.Add(subField.Name, Convert.ToString(subField.GetValue(value)));
                 }
             }
-            setting.Add(type2, subsetting);
+            setting.Add(platformId, subsetting);
         }
         ssdk.SetPlatformConfig(setting);
     }

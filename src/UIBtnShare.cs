@@ -54,7 +54,7 @@ public class UIBtnShare : MonoBehaviour
                         item = BaseItem.Create(ItemType.Prop, 402, 1);
                         break;
                     case 1:
-                        item = BaseItem.Create(ItemType.Prop, 1, 20000);
+                        item = BaseItem.Create(ItemType.Prop, PropManager.GOLD, 20000);
                         break;
                     case 2:
                         item = BaseItem.Create(ItemType.Prop, 402, 5);
